@@ -1,0 +1,83 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+
+namespace OhNoes
+{
+    class SplashScreen : SYTAREL_State
+    {
+        public SplashScreen(SYTAREL_StateMachine machine, string identifier)
+            : base(machine, identifier)
+        {
+            
+        }
+
+        Texture2D tween;
+        Color tweenColor;
+
+        Rectangle screenRect;
+
+        Texture2D bg;
+
+        public override void OnEntry()
+        {
+            SYTAREL_Statics.playerOneSelected = false;
+            tween = Content.Load<Texture2D>("misc/blackBlock");
+            tweenColor = new Color(255, 255, 255, 255);
+            screenRect = new Rectangle(0, 0, 1280, 720);
+            bg = Content.Load<Texture2D>("menus/splashscreen");
+            base.OnEntry();
+        }
+
+        protected override void Entering(GameTime gameTime)
+        {
+
+            if (tweenColor.A != 0)
+            {
+                tweenColor.A -= 5;
+            }
+            else
+            {
+                m_stateEnum = SYTAREL_StateEnum.UPDATING;
+            }
+        }
+
+        protected override void Exiting(GameTime gameTime)
+        {
+            if (tweenColor.A != 255)
+            {
+                tweenColor.A += 5;
+            }
+            else
+            {
+                m_stateEnum = SYTAREL_StateEnum.FINISHED;
+            }
+        }
+
+        protected override void Updating(GameTime gameTime)
+        {
+            if (SYTAREL_Statics.playerOneSelected)
+            {
+                m_machine.ChangeState("MAIN_MENU");
+            }
+            else
+            {
+                SYTAREL_Statics.GetPlayerOne();
+            }
+        }
+
+        public override void Draw(GameTime gameTime)
+        {
+            spriteBatch.Begin();
+            spriteBatch.Draw(bg, Vector2.Zero, Color.White);
+            spriteBatch.Draw(tween, screenRect, tweenColor);
+            spriteBatch.End();
+            base.Draw(gameTime);
+        }
+
+    }
+}

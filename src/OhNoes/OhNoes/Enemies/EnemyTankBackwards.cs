@@ -1,0 +1,116 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace OhNoes
+{
+    class EnemyTankBackwards : Enemy
+    {
+        // Time in seconds to fire
+        private const int TIMETOFIRE = 3;
+
+        // Used for moving the tank up and down
+        private int m_yOffset;
+        private bool m_offsetSwitch;
+
+        // Fire status
+        private TimeSpan m_fireTimer;
+        private Vector2 m_fireoffset;
+        private Vector2 ExplosionPos = Vector2.Zero;
+
+        public EnemyTankBackwards(Texture2D car, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
+        {
+            m_speed = speed;
+            m_collisionDamage = 3;
+            m_texture = car;
+            m_position = pos;
+            m_boundingRect = new Rectangle((int)m_position.X, (int)m_position.Y, m_texture.Width, m_texture.Height);
+            m_health = 4;
+
+            m_dying = false;
+            m_dead = false;
+
+            m_content = content;
+            m_projectileList = projList;
+            m_explosions = explosions;
+
+            m_fireoffset = new Vector2(0,210);
+            LoadCollisionData();
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            m_hit = false;
+            base.Update(gameTime);
+        }
+
+        public override void UpdateNormal(GameTime gameTime)
+        {
+            // Firing
+            m_fireTimer += gameTime.ElapsedGameTime;
+            if (m_fireTimer.Seconds >= TIMETOFIRE)
+            {
+                m_fireTimer = TimeSpan.Zero;
+                m_projectileList.AddProjectile(new EnemyShellBackwards(m_position + m_fireoffset, m_content));
+            }
+
+            // Update the position
+            m_position.X -= m_speed;
+
+            // Matching bounding rectangle
+            m_boundingRect.X = (int)Position.X;
+
+            // Update Offset
+            if (m_yOffset <= 3 && m_offsetSwitch == false)
+            {
+                m_yOffset++;
+                if (m_yOffset >= 3)
+                {
+                    m_offsetSwitch = true;
+                }
+            }
+            else if (m_yOffset >= 0 && m_offsetSwitch == true)
+            {
+                m_yOffset--;
+                if (m_yOffset <= 0)
+                {
+                    m_offsetSwitch = false;
+                }
+            }
+            m_boundingRect.Y = (int)Position.Y + m_yOffset;
+
+            if (m_health <= 0)
+            {
+                Sound.PlayRandomExplosion(new Random());
+            }
+
+            base.UpdateNormal(gameTime);
+        }
+        public override void UpdateDying(GameTime gameTime)
+        {
+            ExplosionPos = m_position;
+            ExplosionPos.X += m_texture.Width / 2;
+            ExplosionPos.Y += m_texture.Height / 2;
+
+            m_explosions.AddExplosion(ExplosionPos);
+            m_dying = false;
+            m_dead = true;
+        }
+
+        public override void DrawNormal(SpriteBatch spriteBatch)
+        {
+            if (m_hit == false)
+            {
+                spriteBatch.Draw(m_texture, m_boundingRect, Color.White);
+            }
+            else
+            {
+                spriteBatch.Draw(m_texture, m_boundingRect, Color.Red);
+            }
+        }
+        public override void DrawDying(SpriteBatch spriteBatch)
+        {
+        }
+    }
+}

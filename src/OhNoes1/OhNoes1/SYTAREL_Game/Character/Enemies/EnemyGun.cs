@@ -1,0 +1,93 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Content;
+
+namespace OhNoes
+{
+    class EnemyGun : Enemy
+    {
+        private const int TIMETOFIRE = 2;
+
+
+        private TimeSpan m_fireTimer;
+        private Vector2 m_fireoffset;
+        Vector2 ExplosionPos = new Vector2();
+
+        public EnemyGun(Texture2D car, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
+        {
+
+
+
+            m_speed = speed;
+            m_collisionDamage = 1;
+            m_texture = car;
+            m_position = pos;
+            m_boundingRect = new Rectangle((int)m_position.X, (int)m_position.Y, m_texture.Width, m_texture.Height);
+            m_health = 2;
+            m_dying = false;
+            m_dead = false;
+            m_content = content;
+            m_projectileList = projList;
+            Random rand = new Random();
+            m_fireTimer = new TimeSpan(0, 0, rand.Next(3));
+            m_explosions = explosions;
+            m_fireoffset.X = 0;
+            m_fireoffset.Y = 10;
+            LoadCollisionData();
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            m_hit = false;
+            base.Update(gameTime);
+        }
+
+        public override void UpdateNormal(GameTime gameTime)
+        {
+            m_fireTimer += gameTime.ElapsedGameTime;
+            if (m_fireTimer.Seconds >= TIMETOFIRE)
+            {
+                m_fireTimer = TimeSpan.Zero;
+                m_projectileList.AddProjectile(new EnemyMBullet(m_position + m_fireoffset, m_content));
+            }
+            m_position.X -= m_speed;
+            m_boundingRect.X = (int)Position.X;
+            if (m_health <= 0)
+            {
+                Sound.PlayRandomExplosion(new Random());
+            }
+            
+            base.UpdateNormal(gameTime);
+        }
+
+        public override void UpdateDying(GameTime gameTime)
+        {
+            ExplosionPos = m_position;
+            ExplosionPos.X = ExplosionPos.X + (m_texture.Width / 2);
+            ExplosionPos.Y = ExplosionPos.Y + (m_texture.Height / 2);
+            m_explosions.AddExplosion(ExplosionPos);
+
+            m_dying = false;
+            m_dead = true;
+        }
+
+        public override void DrawNormal(SpriteBatch spriteBatch)
+        {
+            if (!m_hit)
+            {
+                spriteBatch.Draw(m_texture, m_boundingRect, Color.White);
+            }
+            else
+            {
+                spriteBatch.Draw(m_texture, m_boundingRect, Color.Red);
+            }
+        }
+
+        public override void DrawDying(SpriteBatch spriteBatch)
+        {
+            spriteBatch.Draw(m_texture, m_boundingRect, Color.Black);
+        }
+    }
+}
