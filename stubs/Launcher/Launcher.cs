@@ -1,5 +1,6 @@
 // Starts the real Game1 with a virtual controller (the stand-in for an Xbox 360 pad) and
-// drives it from standard input, one command a line:
+// drives it from standard input, one command a line (a tap holds the button, then the release,
+// for half a second each, since MonoGame reads the pad once per drawn frame):
 //   tap A | press RT | release RT | stick left 1 0 | wait 500 | signout
 using System;
 using System.Collections.Concurrent;
@@ -69,6 +70,7 @@ namespace OhNoes
                     pad.Press(ParseButton(words[1]));
                     Thread.Sleep(500);
                     pad.Release(ParseButton(words[1]));
+                    Thread.Sleep(500);
                     break;
                 case "press":
                     pad.Press(ParseButton(words[1]));

@@ -216,14 +216,11 @@ namespace OhNoes.Tests
         }
 
         /// <summary>
-        /// Leaves whatever screen an earlier test left for the one named.
+        /// Enters the screen named afresh, leaving whatever screen an earlier test left.
         /// </summary>
         public static void GoTo(string id)
         {
-            if (State.GetID != id)
-            {
-                Machine.ChangeState(id);
-            }
+            Machine.ChangeState(id);
             StepUntil(id);
         }
         #endregion

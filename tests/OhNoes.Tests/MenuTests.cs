@@ -1,0 +1,221 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Xml.Serialization;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Xunit;
+
+namespace OhNoes.Tests
+{
+    public class MenuTests
+    {
+        static int Selection()
+        {
+            return (int)TestGame.Field(TestGame.State, "m_selection");
+        }
+
+        [Fact]
+        public void StartOnAnyPadChoosesPlayerOneAndTheMenuFadesInWithMusic()
+        {
+            TestGame.Run(() => TestGame.GoTo("SPLASH"));
+            VirtualGamePad second = TestGame.Run(() => new VirtualGamePad());
+            TestGame.Run(() => MediaPlayer.Stop());
+            second.Press(Buttons.Start);
+            try
+            {
+                Assert.True(TestGame.WaitFor(() => TestGame.State.GetID == "MAIN_MENU", 60), "the main menu never came");
+                Assert.Equal(PlayerIndex.Two, SYTAREL_Statics.playerOne);
+                Assert.True(TestGame.WaitFor(() => TestGame.State.Status == SYTAREL_StateEnum.UPDATING, 60), "the menu never faded in");
+                Assert.Equal(MediaState.Playing, MediaPlayer.State);
+            }
+            finally
+            {
+                second.Release(Buttons.Start);
+                SYTAREL_Statics.playerOne = PlayerIndex.One;
+            }
+        }
+
+        [Fact]
+        public void DPadWrapsRoundTheMenuAndAOrYOpensTheScreens()
+        {
+            TestGame.Run(() =>
+            {
+                TestGame.GoTo("MAIN_MENU");
+                Assert.Equal(0, Selection());
+                TestGame.Press(Buttons.DPadUp);
+                Assert.Equal(3, Selection()); // round to Exit, at the bottom
+                TestGame.Press(Buttons.DPadDown);
+                Assert.Equal(0, Selection()); // round to Start, at the top
+                TestGame.Press(Buttons.DPadDown);
+                TestGame.Press(Buttons.A);
+                TestGame.StepUntil("HELP");
+
+                TestGame.GoTo("MAIN_MENU");
+                TestGame.Press(Buttons.A);
+                TestGame.StepUntil("MAIN_GAME");
+
+                TestGame.GoTo("MAIN_MENU");
+                TestGame.Press(Buttons.Y);
+                TestGame.StepUntil("OURGAMES");
+            });
+        }
+
+        [Fact]
+        public void ExitOnTheMainMenuEndsTheProgram()
+        {
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "OhNoesLauncher.dll");
+            start.WorkingDirectory = AppContext.BaseDirectory;
+            start.RedirectStandardInput = true;
+            start.RedirectStandardOutput = true;
+            start.Environment["XDG_DATA_HOME"] = TestGame.SaveFolder;
+            using (Process launcher = Process.Start(start))
+            {
+                launcher.StandardInput.Write("wait 2000\ntap Start\nwait 1000\ntap Start\nwait 1000\ntap Start\nwait 3000\n" +
+                    "tap Down\ntap Down\ntap Down\ntap A\n");
+                launcher.StandardInput.Flush();
+                bool exited = launcher.WaitForExit(120000);
+                if (!exited)
+                {
+                    launcher.Kill();
+                }
+                Assert.True(exited, "the program did not end");
+                Assert.Equal(0, launcher.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void HelpTurnsFivePagesThenReturnsToTheMenu()
+        {
+            TestGame.Run(() =>
+            {
+                TestGame.GoTo("HELP");
+                for (int page = 1; page < 5; page++)
+                {
+                    Assert.Equal(page, (int)TestGame.Field(TestGame.State, "helpNum"));
+                    TestGame.Press(Buttons.A);
+                }
+                Assert.Equal(5, (int)TestGame.Field(TestGame.State, "helpNum"));
+                Assert.Equal(SYTAREL_StateEnum.UPDATING, TestGame.State.Status);
+                TestGame.Press(Buttons.A);
+                TestGame.StepUntil("MAIN_MENU");
+            });
+        }
+
+        [Fact]
+        public void OurGamesShowsItsScreenAndAReturnsToTheMenu()
+        {
+            TestGame.Run(() =>
+            {
+                TestGame.GoTo("OURGAMES");
+                TestGame.Machine.Draw(TestGame.Frame);
+                TestGame.Press(Buttons.A);
+                TestGame.StepUntil("MAIN_MENU");
+            });
+        }
+
+        [Fact]
+        public void BuyIsOnlyInTrialModeAndTheRefusalShowsTheSorryBoxOnce()
+        {
+            StringWriter output = new StringWriter();
+            TextWriter console = Console.Out;
+            try
+            {
+                TestGame.Run(() =>
+                {
+                    Guide.SimulateTrialMode = false;
+                    TestGame.GoTo("MAIN_MENU");
+                    Assert.Equal(3, ((System.Collections.IList)TestGame.Field(TestGame.State, "m_buttons")).Count);
+                    Guide.SimulateTrialMode = true;
+                    TestGame.GoTo("MAIN_MENU");
+                    Assert.Equal(4, ((System.Collections.IList)TestGame.Field(TestGame.State, "m_buttons")).Count);
+
+                    Console.SetOut(output);
+                    TestGame.Press(Buttons.DPadDown);
+                    TestGame.Press(Buttons.DPadDown);
+                    TestGame.Press(Buttons.A);
+                    Assert.True(SYTAREL_Statics.cantbuy);
+                    Assert.Equal("MAIN_MENU", TestGame.State.GetID);
+                });
+                Assert.True(TestGame.WaitFor(() => !SYTAREL_Statics.cantbuy, 30), "the message box never answered");
+                TestGame.Run(() => TestGame.Step(TestGame.Pad(), TestGame.Pad()));
+            }
+            finally
+            {
+                Guide.SimulateTrialMode = true;
+                Console.SetOut(console);
+            }
+            string shown = output.ToString();
+            Assert.Contains("Sorry", shown);
+            Assert.Equal(shown.IndexOf("Sorry"), shown.LastIndexOf("Sorry"));
+        }
+
+        static void NewStartOfTheProgram()
+        {
+            SYTAREL_Statics.device = null;
+            SYTAREL_Statics.deviceInitialised = false;
+            SYTAREL_Statics.gameLoaded = false;
+            SYTAREL_Statics.highscore = 0;
+            SYTAREL_Statics.playerOneSelected = true;
+        }
+
+        [Fact]
+        public void TheHighScoreIsLoadedOnTheFirstMenuAndABeatenOneIsSaved()
+        {
+            string save = Path.Combine(TestGame.SaveFolder, SYTAREL_Statics.saveString, "save");
+            Directory.CreateDirectory(Path.GetDirectoryName(save));
+            using (FileStream stream = File.Create(save))
+            {
+                new XmlSerializer(typeof(int)).Serialize(stream, 1234);
+            }
+
+            TestGame.Run(() =>
+            {
+                NewStartOfTheProgram();
+                TestGame.GoTo("MAIN_MENU");
+                Assert.Equal(1234, SYTAREL_Statics.highscore);
+                TestGame.Machine.Draw(TestGame.Frame);
+
+                // a score that does not beat it is not saved
+                SYTAREL_Statics.score = 1000;
+                TestGame.GoTo("GAMEOVER");
+                TestGame.Press(Buttons.A);
+                Assert.Equal(1234, SYTAREL_Statics.highscore);
+
+                SYTAREL_Statics.score = 5000;
+                TestGame.GoTo("GAMEOVER");
+                TestGame.Press(Buttons.A);
+                TestGame.StepUntil("MAIN_MENU");
+                Assert.Equal(5000, SYTAREL_Statics.highscore);
+
+                NewStartOfTheProgram();
+                TestGame.GoTo("MAIN_MENU");
+                Assert.Equal(5000, SYTAREL_Statics.highscore);
+            });
+        }
+
+        [Fact]
+        public void SigningOutClearsPlayerOneAndReturnsToTheMenu()
+        {
+            TestGame.Run(() =>
+            {
+                SYTAREL_Statics.playerOneSelected = true;
+                TestGame.GoTo("MAIN_MENU");
+                TestGame.GoTo("HELP");
+                Assert.NotNull(SYTAREL_Statics.device);
+
+                SignedInGamer.SimulateSignOut(PlayerIndex.Two);
+                Assert.True(SYTAREL_Statics.playerOneSelected);
+
+                SignedInGamer.SimulateSignOut(PlayerIndex.One);
+                TestGame.StepUntil("MAIN_MENU");
+                Assert.False(SYTAREL_Statics.playerOneSelected);
+                Assert.Null(SYTAREL_Statics.device);
+                Assert.False(SYTAREL_Statics.deviceInitialised);
+                Assert.False(SYTAREL_Statics.gameLoaded);
+            });
+        }
+    }
+}
