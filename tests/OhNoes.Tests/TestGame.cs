@@ -188,8 +188,13 @@ namespace OhNoes.Tests
         /// </summary>
         public static void Step(GamePadState pad, GamePadState old)
         {
+            Step(pad, old, Frame);
+        }
+
+        public static void Step(GamePadState pad, GamePadState old, GameTime gameTime)
+        {
             SYTAREL_Statics.newState = pad;
-            Machine.Update(Frame);
+            Machine.Update(gameTime);
             SYTAREL_Statics.oldState = old;
         }
 
