@@ -192,5 +192,110 @@ namespace OhNoes.Tests
                 Assert.Equal(290, Play.Player.Life);
             });
         }
+
+        [Fact]
+        public void TheRightTriggerSpendsBloodlustOnRapidLasersShieldOrRaidUntilItDrains()
+        {
+            TestGame.Run(() =>
+            {
+                Play.Start();
+                Texture2D[] text = (Texture2D[])TestGame.Field(Play.Player, "m_BloodLustTxt");
+                GamePadState trigger = new GamePadState(Vector2.Zero, Vector2.Zero, 0f, 1f, Buttons.RightTrigger);
+                Play.Player.Bloodlust = 200;
+                Play.Step(trigger);
+                Assert.False(Play.Player.BloodLustActive);
+                Assert.Null(Play.Player.BloodLustText);
+
+                // 300: rapid lasers and gherkins, until it drains
+                Play.Player.Bloodlust = 301;
+                Play.Step(TestGame.Pad());
+                Assert.Same(text[0], Play.Player.BloodLustText);
+                Play.Step(trigger);
+                Assert.Equal(1, Play.Player.BloodNum);
+                Assert.Same(text[1], Play.Player.BloodLustText);
+                Assert.Equal(TimeSpan.FromMilliseconds(125), (TimeSpan)TestGame.Field(Play.Player, "m_bulletDelay"));
+                for (int i = 0; i < 1000 && Play.Player.BloodLustActive; i++)
+                {
+                    Play.Step(TestGame.Pad());
+                    if (i == 20)
+                    {
+                        Assert.NotEmpty(Play.Player.GherkinList);
+                    }
+                }
+                Assert.False(Play.Player.BloodLustActive, "the bloodlust never drained");
+                Assert.Equal(0, Play.Player.BloodNum);
+                Assert.Equal(TimeSpan.FromMilliseconds(250), (TimeSpan)TestGame.Field(Play.Player, "m_bulletDelay"));
+                Assert.Null(Play.Player.BloodLustText);
+
+                // 450: the shield takes the hits
+                Play.Player.Bloodlust = 450;
+                Play.Step(trigger);
+                Assert.Equal(2, Play.Player.BloodNum);
+                Assert.Same(text[2], Play.Player.BloodLustText);
+                Play.Player.Life = 300;
+                Play.Projectiles.AddProjectile(new EnemyBomb(Play.Player.Position + new Vector2(100, 100), TestGame.Machine.Content));
+                Play.Step(TestGame.Pad());
+                Assert.Equal(300, Play.Player.Life);
+
+                // 600: the people raid
+                Play.Player.Bloodlust = 1;
+                Play.Step(TestGame.Pad());
+                Play.Player.Bloodlust = 600;
+                Play.Step(trigger);
+                Assert.Equal(3, Play.Player.BloodNum);
+                Assert.Same(text[3], Play.Player.BloodLustText);
+                Play.Player.GherkinList.Clear();
+                Play.Step(TestGame.Pad());
+                Play.Step(TestGame.Pad());
+                Play.Step(TestGame.Pad());
+                Assert.StartsWith("People/", Assert.Single(Play.Player.GherkinList).Texture.Name);
+            });
+        }
+
+        [Fact]
+        public void StartPausesAndResumesAndBackWhilePausedReturnsToTheMenu()
+        {
+            TestGame.Run(() =>
+            {
+                Play.Start();
+                Play.Step(TestGame.Pad(Buttons.Back));
+                Play.Step(TestGame.Pad(Buttons.Start));
+                Assert.True((bool)TestGame.Field(Play.Game, "isPaused"));
+                int time = (int)TestGame.Field(Play.Game, "time");
+                Play.Step(TestGame.Pad(), TimeSpan.FromSeconds(2));
+                Assert.Equal(time, (int)TestGame.Field(Play.Game, "time"));
+                TestGame.Machine.Draw(TestGame.Frame);
+                Assert.True(((Color)TestGame.Field(Play.Game, "pausedColor")).A > 0, "the paused overlay is not shown");
+
+                Play.Step(TestGame.Pad(Buttons.Start));
+                Play.Step(TestGame.Pad(), TimeSpan.FromSeconds(2));
+                Assert.Equal(time - 2, (int)TestGame.Field(Play.Game, "time"));
+
+                Play.Step(TestGame.Pad(Buttons.Start));
+                Play.Step(TestGame.Pad(Buttons.Back));
+                TestGame.StepUntil("MAIN_MENU");
+            });
+        }
+
+        [Fact]
+        public void APlayerWithNoLifeDriftsOffBleedingToTheGameOverScore()
+        {
+            TestGame.Run(() =>
+            {
+                Play.Start();
+                TestGame.SetField(Play.Game, "score", 7);
+                Play.Player.Life = -1;
+                float x = Play.Player.Position.X;
+                Play.Step(TestGame.Pad());
+                Assert.Equal(x - 2, Play.Player.Position.X);
+                Assert.NotEmpty((System.Collections.IList)TestGame.Field(TestGame.Field(Play.Game, "bloodEng"), "m_blood"));
+
+                TestGame.StepUntil("GAMEOVER");
+                Assert.Equal(7, SYTAREL_Statics.score);
+                TestGame.Machine.Draw(TestGame.Frame);
+                TestGame.Press(Buttons.A);
+                TestGame.StepUntil("MAIN_MENU");
+            });
+        }
     }
 }
