@@ -73,7 +73,8 @@ namespace OhNoes.Tests
             start.Environment["XDG_DATA_HOME"] = TestGame.SaveFolder;
             using (Process launcher = Process.Start(start))
             {
-                launcher.StandardInput.Write("wait 2000\ntap Start\nwait 1000\ntap Start\nwait 1000\ntap Start\nwait 3000\n" +
+                // Start until the splash has surely passed (the menu ignores it), then Exit
+                launcher.StandardInput.Write("wait 3000\ntap Start\ntap Start\ntap Start\ntap Start\ntap Start\nwait 4000\n" +
                     "tap Down\ntap Down\ntap Down\ntap A\n");
                 launcher.StandardInput.Flush();
                 bool exited = launcher.WaitForExit(120000);
