@@ -1,6 +1,3 @@
-using System;
-using System.Diagnostics;
-using System.IO;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
