@@ -63,7 +63,7 @@ namespace OhNoes.Tests
                         TestGame.Machine.Draw(TestGame.Frame);
 
                         // touching it costs life
-                        Rectangle body = (Rectangle)theBoss.GetType().GetProperty("BoundingRectangle").GetValue(theBoss);
+                        Rectangle body = Play.BossBody(theBoss);
                         Play.Projectiles.ClearAll();
                         Play.Player.Life = 300;
                         Play.Player.Position = new Vector2(body.X, body.Y);
@@ -73,7 +73,7 @@ namespace OhNoes.Tests
                         // a laser and a gherkin hurt it
                         Play.Player.Position = new Vector2(0, 0);
                         Play.Step(TestGame.Pad());
-                        body = (Rectangle)theBoss.GetType().GetProperty("BoundingRectangle").GetValue(theBoss);
+                        body = Play.BossBody(theBoss);
                         Play.Player.LaserList.Add(Play.Laser(new Vector2(body.Center.X, body.Center.Y)));
                         Play.Player.GherkinList.Add(Play.Laser(new Vector2(body.Center.X, body.Center.Y)));
                         Play.Step(TestGame.Pad());

@@ -16,6 +16,7 @@ namespace OhNoes.Tests
         public static Player Player { get { return (Player)TestGame.Field(Game, "player"); } }
         public static EnemyFactory Factory { get { return (EnemyFactory)TestGame.Field(Game, "personFactory"); } }
         public static ProjectileList Projectiles { get { return (ProjectileList)TestGame.Field(Game, "projectileList"); } }
+        public static BloodEngine Blood { get { return (BloodEngine)TestGame.Field(Game, "bloodEng"); } }
         public static int Score { get { return (int)TestGame.Field(Game, "score"); } }
 
         /// <summary>
@@ -71,6 +72,11 @@ namespace OhNoes.Tests
             return (bool)boss.GetType().GetProperty("IsDead").GetValue(boss);
         }
 
+        public static Rectangle BossBody(object boss)
+        {
+            return (Rectangle)boss.GetType().GetProperty("BoundingRectangle").GetValue(boss);
+        }
+
         /// <summary>
         /// Hits the boss with the player's lasers until its life runs out, then steps until it has
         /// bled off the screen. The player is kept alive and out of its way meanwhile.
@@ -83,7 +89,7 @@ namespace OhNoes.Tests
                 Player.Position = Vector2.Zero;
                 if (BossLife(boss) > 0)
                 {
-                    Rectangle target = (Rectangle)boss.GetType().GetProperty("BoundingRectangle").GetValue(boss);
+                    Rectangle target = BossBody(boss);
                     Player.LaserList.Add(Laser(new Vector2(target.Center.X, target.Center.Y)));
                 }
                 Step(TestGame.Pad());

@@ -73,7 +73,7 @@ namespace OhNoes.Tests
                 Assert.True(Play.Player.LaserList[0].Position.X < Play.Player.LaserList[1].Position.X, "both lasers came from one eye");
 
                 // a soldier bleeds to death, a car explodes
-                BloodEngine blood = (BloodEngine)TestGame.Field(Play.Game, "bloodEng");
+                BloodEngine blood = Play.Blood;
                 Texture2D soldierTexture = TestGame.Machine.Content.Load<Texture2D>("Soldiers/Soldier1");
                 Texture2D carTexture = TestGame.Machine.Content.Load<Texture2D>("Cars/Car1");
                 Play.Player.LaserList.Clear();
@@ -113,7 +113,7 @@ namespace OhNoes.Tests
             TestGame.Run(() =>
             {
                 Play.Start();
-                BloodEngine blood = (BloodEngine)TestGame.Field(Play.Game, "bloodEng");
+                BloodEngine blood = Play.Blood;
                 Texture2D texture = TestGame.Machine.Content.Load<Texture2D>("People/Man1");
                 EnemyPerson under = Play.Place(new EnemyPerson(texture, blood, new Vector2(600, 520), 0));
                 EnemyPerson aside = Play.Place(new EnemyPerson(texture, blood, new Vector2(100, 520), 0));
@@ -170,7 +170,7 @@ namespace OhNoes.Tests
                 Play.Factory.Enemies().Clear();
                 Play.Projectiles.ClearAll();
                 Texture2D soldierTexture = TestGame.Machine.Content.Load<Texture2D>("Soldiers/Soldier1");
-                BloodEngine blood = (BloodEngine)TestGame.Field(Play.Game, "bloodEng");
+                BloodEngine blood = Play.Blood;
                 EnemySoldier soldier = new EnemySoldier(soldierTexture, blood, new Vector2(1000, 500), 0, Play.Projectiles, TestGame.Machine.Content);
                 soldier.Update(Play.Elapsed(TimeSpan.FromSeconds(3)));
                 Assert.IsType<EnemyBullet>(Assert.Single(Play.Projectiles.Projectiles()));
@@ -288,7 +288,7 @@ namespace OhNoes.Tests
                 float x = Play.Player.Position.X;
                 Play.Step(TestGame.Pad());
                 Assert.Equal(x - 2, Play.Player.Position.X);
-                Assert.NotEmpty((System.Collections.IList)TestGame.Field(TestGame.Field(Play.Game, "bloodEng"), "m_blood"));
+                Assert.NotEmpty((System.Collections.IList)TestGame.Field(Play.Blood, "m_blood"));
 
                 TestGame.StepUntil("GAMEOVER");
                 Assert.Equal(7, SYTAREL_Statics.score);
