@@ -93,7 +93,7 @@ namespace OhNoes
                     IAsyncResult loaded = device.BeginOpenContainer(saveString, null, null);
                     loaded.AsyncWaitHandle.WaitOne();
 
-                    StorageContainer container = device.EndOpenContainer(loaded);
+                    using StorageContainer container = device.EndOpenContainer(loaded);
 
                     // Close the wait handle.
                     loaded.AsyncWaitHandle.Close();
@@ -104,7 +104,7 @@ namespace OhNoes
                     if (container.FileExists(filename))
                     {
                         // Open the file.
-                        Stream stream = container.OpenFile(filename, FileMode.Open);
+                        using Stream stream = container.OpenFile(filename, FileMode.Open);
 
                         // Read the data from the file.
                         XmlSerializer serializer = new XmlSerializer(typeof(int));
@@ -130,7 +130,7 @@ namespace OhNoes
                     IAsyncResult loaded = device.BeginOpenContainer(saveString, null, null);
                     loaded.AsyncWaitHandle.WaitOne();
 
-                    StorageContainer container = device.EndOpenContainer(loaded);
+                    using StorageContainer container = device.EndOpenContainer(loaded);
 
                     // Close the wait handle.
                     loaded.AsyncWaitHandle.Close();
@@ -148,7 +148,7 @@ namespace OhNoes
 
                     // Write the data into the stream.
                     XmlSerializer serializer = new XmlSerializer(typeof(int));
-                    serializer.Serialize(stream, highscore);
+                    using (stream) serializer.Serialize(stream, highscore);
                     
                     // Close the stream.
                     stream.Close();

@@ -28,7 +28,6 @@ namespace OhNoes
             m_rnd = rnd;
             m_onScreen = false;
             m_finished = false;
-            m_rnd = new System.Random();
             m_splat = splat;
             m_color = new Color(255, 255, 255, 255);
             m_firstPos = position;

@@ -206,7 +206,7 @@ namespace OhNoes
             : base(pos, content)
         {
             // Load Texture, set damage and direction
-            m_texture = content.Load<Texture2D>("Projectiles/Bread");
+            m_texture = content.Load<Texture2D>("Projectiles/Carrot");
             m_damage = 10;
             m_direction = Vector2.Normalize(Player.StatPosition + new Vector2(125, 125) - pos);
             m_speed = 7f; 
@@ -219,7 +219,7 @@ namespace OhNoes
             : base(pos, content)
         {
             // Load Texture, set damage and direction
-            m_texture = content.Load<Texture2D>("Projectiles/Carrot");
+            m_texture = content.Load<Texture2D>("Projectiles/Bread");
             m_damage = 7;
             m_direction = Vector2.Normalize(Player.StatPosition + new Vector2(125, 125) - pos);
             m_speed = 10f;

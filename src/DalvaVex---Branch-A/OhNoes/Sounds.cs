@@ -66,7 +66,7 @@ namespace OhNoes
             int which = rnd.Next(0, 10);
            switch (which)
            {
-               case 0: chosen = "MScream3";
+               case 0: chosen = "MScream1";
                    break;
                case 1: chosen = "MScream2";
                    break;
@@ -74,11 +74,11 @@ namespace OhNoes
                    break;
                case 3: chosen = "MScream4";
                    break;
-               case 4: chosen = "MScream3";
+               case 4: chosen = "MScream5";
                    break;
                case 5: chosen = "FScream1";
                    break;
-               case 6: chosen = "FScream5";
+               case 6: chosen = "FScream2";
                    break;
                case 7: chosen = "FScream3";
                    break;

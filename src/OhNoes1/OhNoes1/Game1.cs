@@ -101,7 +101,7 @@ namespace OhNoes
                 SYTAREL_Statics.newState = GamePad.GetState(SYTAREL_Statics.playerOne);
                 //step through the state machine
                 stateMachine.Update(gameTime);
-                SYTAREL_Statics.oldState = GamePad.GetState(SYTAREL_Statics.playerOne);
+                SYTAREL_Statics.oldState = SYTAREL_Statics.newState;
             }
 
 

@@ -279,13 +279,13 @@ namespace OhNoes
 
             for (int i = 0; i < m_lasers.Count; i++)
             {
-                if (m_lasers[i].CanRemove) m_lasers.RemoveAt(i);
+                if (m_lasers[i].CanRemove) m_lasers.RemoveAt(i--);
             }
 
             for (int i = 0; i < m_gherkins.Count; i++)
             {
                 m_gherkins[i].Rotation += 0.1f;
-                if (m_gherkins[i].CanRemove) m_gherkins.RemoveAt(i);
+                if (m_gherkins[i].CanRemove) m_gherkins.RemoveAt(i--);
             }
 
         }

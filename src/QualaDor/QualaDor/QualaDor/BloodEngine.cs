@@ -46,6 +46,7 @@ namespace OhNoes
                 if (m_blood[i].IsFinished)
                 {
                     m_blood.RemoveAt(i);
+                    i--;
                 }
             }
         }

@@ -64,7 +64,7 @@ namespace OhNoes
         }
         protected override void Updating(GameTime gameTime)
         {
-            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.A))
+            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.A) && SYTAREL_Statics.oldState.IsButtonDown(Buttons.A) == false)
             {
                 m_machine.ChangeState("MAIN_MENU");
                 if (SYTAREL_Statics.score > SYTAREL_Statics.highscore)
