@@ -27,8 +27,8 @@ namespace OhNoes
         private ContentManager m_content;
 
         //Animations
-        private SYTAREL_Animation m_HeadAnimation;
-        private SYTAREL_Animation m_body;
+        private Animation m_HeadAnimation;
+        private Animation m_body;
 
         //Collision
         Texture2D m_collisionTexture;
@@ -77,9 +77,9 @@ namespace OhNoes
             m_projectiles = projList;
 
             //Head Anim
-            m_HeadAnimation = new SYTAREL_Animation("NewStuff/DolphinBossHead", new Point(250, 350), new Point(0, 0), new Point(10, 0), new Vector2(0, 3000), true, content, ref spriteBatch);
+            m_HeadAnimation = new Animation("NewStuff/DolphinBossHead", new Point(250, 350), new Point(0, 0), new Point(10, 0), new Vector2(0, 3000), true, content, ref spriteBatch);
             //Body Anim
-            m_body = new SYTAREL_Animation("NewStuff/DolphinBossBody", new Point(250, 350), new Point(0, 0), new Point(10, 0), new Vector2(0, 3000), true, content, ref spriteBatch);
+            m_body = new Animation("NewStuff/DolphinBossBody", new Point(250, 350), new Point(0, 0), new Point(10, 0), new Vector2(0, 3000), true, content, ref spriteBatch);
 
             //Create BoundingRectangle
             m_boundingRectangle = new Rectangle((int)m_position.X, (int)m_position.Y, 250, 350);

@@ -29,8 +29,8 @@ namespace OhNoes
         private ProjectileList m_projectiles;
 
         private ContentManager m_content;
-        private SYTAREL_Animation m_HeadAnimation;
-        private SYTAREL_Animation m_body;
+        private Animation m_HeadAnimation;
+        private Animation m_body;
 
         private Texture2D m_collisionTexture;
         private Color[] m_collisionData;
@@ -59,7 +59,7 @@ namespace OhNoes
             m_life = 70;
             m_isHit = false;
             m_projectiles = projList;
-            m_body = new SYTAREL_Animation("animsheets/chickenSheet", new Point(250, 250), new Point(0,0), new Point(4,3), new Vector2(0, 3000), true, content, ref spriteBatch);
+            m_body = new Animation("animsheets/chickenSheet", new Point(250, 250), new Point(0,0), new Point(4,3), new Vector2(0, 3000), true, content, ref spriteBatch);
             m_boundingRectangle = new Rectangle((int)m_position.X,
               (int)m_position.Y,
               250,

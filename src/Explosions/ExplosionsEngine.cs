@@ -13,13 +13,13 @@ namespace OhNoes
 {
     class ExplosionsEngine
     {
-        private List<SYTAREL_Animation> m_explosions;
+        private List<Animation> m_explosions;
         private ContentManager m_content;
         private SpriteBatch m_spriteBatch;
         private Random m_rnd;
         public ExplosionsEngine(ContentManager content,SpriteBatch spriteBatch)
         {
-            m_explosions = new List<SYTAREL_Animation>();
+            m_explosions = new List<Animation>();
             m_content = content;
             m_spriteBatch = spriteBatch;
             m_rnd = new Random();
@@ -37,7 +37,7 @@ namespace OhNoes
         }
         public void Draw()
         {
-            foreach (SYTAREL_Animation anim in m_explosions)
+            foreach (Animation anim in m_explosions)
             {
                 anim.Draw();
             }
@@ -45,12 +45,12 @@ namespace OhNoes
         public void AddExplosion(Vector2 origin)
         {
             int rndSelector = m_rnd.Next(0, 3);
-            SYTAREL_Animation explosion = null;
+            Animation explosion = null;
             Vector2 pos = new Vector2();
             switch (rndSelector)
             {
                 case 0:
-                    explosion = new SYTAREL_Animation("Explosions/Explosion",
+                    explosion = new Animation("Explosions/Explosion",
                     new Point(256,204),
                     new Point(0,0),
                     new Point(4, 5),
@@ -58,14 +58,14 @@ namespace OhNoes
                     false, m_content, ref m_spriteBatch);
                     break;
                 case 1:
-                     explosion = new SYTAREL_Animation("Explosions/Explosion3",
+                     explosion = new Animation("Explosions/Explosion3",
                     new Point(128, 128), new Point(0, 0),
                     new Point(5, 5),
                     origin,
                     false, m_content, ref m_spriteBatch);
                      break;
                 case 2:
-                     explosion = new SYTAREL_Animation("Explosions/Explosion4",
+                     explosion = new Animation("Explosions/Explosion4",
                     new Point(128, 128), new Point(0, 0),
                     new Point(5, 5),
                     origin,

@@ -16,7 +16,7 @@ namespace OhNoes
     /// <summary>
     /// MAIN GAME MAGICK
     /// </summary>
-    class MainGame : SYTAREL_State
+    class MainGame : State
     {
         #region Variables
         SpriteFont mainFont;
@@ -85,7 +85,7 @@ namespace OhNoes
         int otherFrame;
         #endregion
 
-        public MainGame(SYTAREL_StateMachine machine, string identifier)
+        public MainGame(StateMachine machine, string identifier)
             : base(machine, identifier)
         {
 
@@ -168,7 +168,7 @@ namespace OhNoes
         protected override void Entering(GameTime gameTime)
         {
             tweenColor.A = 0;
-            m_stateEnum = SYTAREL_StateEnum.UPDATING;
+            m_stateEnum = StateEnum.UPDATING;
         }
 
         protected override void Exiting(GameTime gameTime)
@@ -180,7 +180,7 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.FINISHED;
+                m_stateEnum = StateEnum.FINISHED;
             }
         }
         #endregion
@@ -190,10 +190,10 @@ namespace OhNoes
         {
             
 
-            SYTAREL_Statics.TimeToShake -= gameTime.ElapsedGameTime;
-            if (SYTAREL_Statics.TimeToShake < TimeSpan.Zero)
+            Statics.TimeToShake -= gameTime.ElapsedGameTime;
+            if (Statics.TimeToShake < TimeSpan.Zero)
             {
-                GamePad.SetVibration(SYTAREL_Statics.playerOne, 0f, 0f);
+                GamePad.SetVibration(Statics.playerOne, 0f, 0f);
             }
             
             //If our life is less than 0 run the dead code, aka push him off to the left!
@@ -224,7 +224,7 @@ namespace OhNoes
 
             if (player.Position.X < 250)
             {
-                SYTAREL_Statics.score = score;
+                Statics.score = score;
                 m_machine.ChangeState("GAMEOVER");
             }
 
@@ -244,12 +244,12 @@ namespace OhNoes
                         PigeonPos.Y += 2;
                 }
 
-                if (SYTAREL_Statics.newState.IsButtonDown(Buttons.Start) && !SYTAREL_Statics.oldState.IsButtonDown(Buttons.Start))
+                if (Statics.newState.IsButtonDown(Buttons.Start) && !Statics.oldState.IsButtonDown(Buttons.Start))
                 {
                     isPaused = !isPaused;
                 }
 
-                if (isPaused && SYTAREL_Statics.newState.IsButtonDown(Buttons.Back) && !SYTAREL_Statics.oldState.IsButtonDown(Buttons.Back))
+                if (isPaused && Statics.newState.IsButtonDown(Buttons.Back) && !Statics.oldState.IsButtonDown(Buttons.Back))
                 {
                     m_machine.ChangeState("MAIN_MENU");
                 }
@@ -310,19 +310,19 @@ namespace OhNoes
             else
             {
 
-                if (SYTAREL_Statics.newState.IsButtonDown(Buttons.A) && !SYTAREL_Statics.oldState.IsButtonDown(Buttons.A))
+                if (Statics.newState.IsButtonDown(Buttons.A) && !Statics.oldState.IsButtonDown(Buttons.A))
                 {
                     try
                     {
-                        Guide.ShowMarketplace(SYTAREL_Statics.playerOne);
+                        Guide.ShowMarketplace(Statics.playerOne);
                     }
                     catch
                     {
-                        SYTAREL_Statics.cantbuy = true;
+                        Statics.cantbuy = true;
                     }
                 }
 
-                if (SYTAREL_Statics.newState.IsButtonDown(Buttons.B) && !SYTAREL_Statics.oldState.IsButtonDown(Buttons.B))
+                if (Statics.newState.IsButtonDown(Buttons.B) && !Statics.oldState.IsButtonDown(Buttons.B))
                 {
                     m_machine.ChangeState("MAIN_MENU");
                 }
@@ -390,12 +390,12 @@ namespace OhNoes
 
                 spriteBatch.Draw(TheEnd, Vector2.Zero, PigeonColor);
 
-                SYTAREL_Statics.TimeToShake = new TimeSpan(0, 0, 0, 0, 500);
-                GamePad.SetVibration(SYTAREL_Statics.playerOne, 1f, 1f);
+                Statics.TimeToShake = new TimeSpan(0, 0, 0, 0, 500);
+                GamePad.SetVibration(Statics.playerOne, 1f, 1f);
 
                 if (PigeonColor.A >= 255)
                 {
-                    SYTAREL_Statics.score = score;
+                    Statics.score = score;
                     m_machine.ChangeState("FINISHED");
                 }
             }
@@ -450,8 +450,8 @@ namespace OhNoes
             if (personFactory.BossMode && player.BloodNum != 2 && personFactory.CheckBossCollision(player.CollisionRect, player.CollisionData, true))
             {
                 player.Life-=1;
-                SYTAREL_Statics.TimeToShake = new TimeSpan(0, 0, 0, 0, 750);
-                GamePad.SetVibration(SYTAREL_Statics.playerOne, 0.5f, 0.5f);
+                Statics.TimeToShake = new TimeSpan(0, 0, 0, 0, 750);
+                GamePad.SetVibration(Statics.playerOne, 0.5f, 0.5f);
             }
 
             if (personFactory.CheckCollision(player.CollisionRect, player.CollisionData, true)) 
@@ -462,8 +462,8 @@ namespace OhNoes
                         if (damageDealt > 1)
                         {
                             player.Life -= damageDealt;
-                            SYTAREL_Statics.TimeToShake = new TimeSpan(0, 0, 0, 0, 750);
-                            GamePad.SetVibration(SYTAREL_Statics.playerOne, 0.5f, 0.5f);
+                            Statics.TimeToShake = new TimeSpan(0, 0, 0, 0, 750);
+                            GamePad.SetVibration(Statics.playerOne, 0.5f, 0.5f);
                         }
                     }
                     score++;
@@ -513,8 +513,8 @@ namespace OhNoes
                 int damageDealt = projectileList.CollisionDamage(player.CollisionRect, player.CollisionData);
                 if (damageDealt > 1)
                 {
-                    GamePad.SetVibration(SYTAREL_Statics.playerOne, 0.5f, 0.5f);
-                    SYTAREL_Statics.TimeToShake = new TimeSpan(0, 0, 0, 0, 750);
+                    GamePad.SetVibration(Statics.playerOne, 0.5f, 0.5f);
+                    Statics.TimeToShake = new TimeSpan(0, 0, 0, 0, 750);
                     player.Life -= damageDealt;
                 }
             }

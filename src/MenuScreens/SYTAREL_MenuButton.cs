@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Media;
 
 namespace OhNoes
 {
-    class SYTAREL_MenuButton
+    class MenuButton
     {
         /// <summary>
         /// Variables
@@ -26,7 +26,7 @@ namespace OhNoes
         public Texture2D Standard { get { return m_Normal; } set { m_Normal = value; } }
         public Texture2D Active { get { return m_Selected; } set { m_Selected = value; } }
 
-        public SYTAREL_MenuButton(string normal, string selected, string target, ContentManager content)
+        public MenuButton(string normal, string selected, string target, ContentManager content)
         {
             m_Normal = content.Load<Texture2D>(normal);
             m_Selected = content.Load<Texture2D>(selected);

@@ -8,9 +8,9 @@ using Microsoft.Xna.Framework.Media;
 
 namespace OhNoes
 {
-    class HelpScreen : SYTAREL_State
+    class HelpScreen : State
     {
-        public HelpScreen(SYTAREL_StateMachine machine, string identifier)
+        public HelpScreen(StateMachine machine, string identifier)
             : base(machine, identifier)
         {
 
@@ -50,7 +50,7 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.UPDATING;
+                m_stateEnum = StateEnum.UPDATING;
             }
         }
 
@@ -62,13 +62,13 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.FINISHED;
+                m_stateEnum = StateEnum.FINISHED;
             }
         }
 
         protected override void Updating(GameTime gameTime)
         {
-            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.A) && SYTAREL_Statics.oldState.IsButtonDown(Buttons.A) == false)
+            if (Statics.newState.IsButtonDown(Buttons.A) && Statics.oldState.IsButtonDown(Buttons.A) == false)
             {
                 if (helpNum < 5)
                 {

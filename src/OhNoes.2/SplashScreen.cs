@@ -8,9 +8,9 @@ using Microsoft.Xna.Framework.Media;
 
 namespace OhNoes
 {
-    class SplashScreen : SYTAREL_State
+    class SplashScreen : State
     {
-        public SplashScreen(SYTAREL_StateMachine machine, string identifier)
+        public SplashScreen(StateMachine machine, string identifier)
             : base(machine, identifier)
         {
             
@@ -25,7 +25,7 @@ namespace OhNoes
 
         public override void OnEntry()
         {
-            SYTAREL_Statics.playerOneSelected = false;
+            Statics.playerOneSelected = false;
             tween = Content.Load<Texture2D>("misc/blackBlock");
             tweenColor = new Color(255, 255, 255, 255);
             screenRect = new Rectangle(0, 0, 1280, 720);
@@ -42,7 +42,7 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.UPDATING;
+                m_stateEnum = StateEnum.UPDATING;
             }
         }
 
@@ -54,19 +54,19 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.FINISHED;
+                m_stateEnum = StateEnum.FINISHED;
             }
         }
 
         protected override void Updating(GameTime gameTime)
         {
-            if (SYTAREL_Statics.playerOneSelected)
+            if (Statics.playerOneSelected)
             {
                 m_machine.ChangeState("MAIN_MENU");
             }
             else
             {
-                SYTAREL_Statics.GetPlayerOne();
+                Statics.GetPlayerOne();
             }
         }
 

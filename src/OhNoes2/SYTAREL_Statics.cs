@@ -11,7 +11,7 @@ using Microsoft.Xna.Framework.Storage;
 
 namespace OhNoes
 {
-    class SYTAREL_Statics
+    class Statics
     {
         public static PlayerIndex playerOne;
         public static bool playerOneSelected = false;

@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Input;
 
 namespace OhNoes
 {
-    public enum SYTAREL_StateEnum 
+    public enum StateEnum 
     {
         ENTER, ENTERING, UPDATING, EXITING, FINISHED
     }

@@ -107,13 +107,13 @@ namespace OhNoes.Tests
                 Assert.Equal(time, (int)TestGame.Field(Play.Game, "time"));
                 TestGame.Machine.Draw(TestGame.Frame);
 
-                SYTAREL_Statics.cantbuy = false;
+                Statics.cantbuy = false;
                 Play.Step(TestGame.Pad(Buttons.A));
-                Assert.True(SYTAREL_Statics.cantbuy);
+                Assert.True(Statics.cantbuy);
                 Play.Step(TestGame.Pad(Buttons.B));
                 TestGame.StepUntil("MAIN_MENU");
             });
-            Assert.True(TestGame.WaitFor(() => !SYTAREL_Statics.cantbuy, 30), "the message box never answered");
+            Assert.True(TestGame.WaitFor(() => !Statics.cantbuy, 30), "the message box never answered");
         }
 
         [Fact]
@@ -124,7 +124,7 @@ namespace OhNoes.Tests
                 TestGame.Run(() =>
                 {
                     Guide.SimulateTrialMode = false;
-                    SYTAREL_Statics.highscore = 0;
+                    Statics.highscore = 0;
                     Play.Start();
                     Play.PlayToLevel(13);
                     TestGame.SetField(Play.Game, "score", 4321);
@@ -142,12 +142,12 @@ namespace OhNoes.Tests
                     }
                     Assert.Equal(255, ((Color)TestGame.Field(Play.Game, "PigeonColor")).A);
                     TestGame.StepUntil("FINISHED");
-                    int score = SYTAREL_Statics.score;
+                    int score = Statics.score;
                     Assert.True(score >= 4321);
                     TestGame.Machine.Draw(TestGame.Frame);
                     TestGame.Press(Buttons.A);
                     TestGame.StepUntil("MAIN_MENU");
-                    Assert.Equal(score, SYTAREL_Statics.highscore);
+                    Assert.Equal(score, Statics.highscore);
                 });
             }
             finally

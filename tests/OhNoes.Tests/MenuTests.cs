@@ -27,14 +27,14 @@ namespace OhNoes.Tests
             try
             {
                 Assert.True(TestGame.WaitFor(() => TestGame.State.GetID == "MAIN_MENU", 60), "the main menu never came");
-                Assert.Equal(PlayerIndex.Two, SYTAREL_Statics.playerOne);
-                Assert.True(TestGame.WaitFor(() => TestGame.State.Status == SYTAREL_StateEnum.UPDATING, 60), "the menu never faded in");
+                Assert.Equal(PlayerIndex.Two, Statics.playerOne);
+                Assert.True(TestGame.WaitFor(() => TestGame.State.Status == StateEnum.UPDATING, 60), "the menu never faded in");
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
             }
             finally
             {
                 second.Release(Buttons.Start);
-                SYTAREL_Statics.playerOne = PlayerIndex.One;
+                Statics.playerOne = PlayerIndex.One;
             }
         }
 
@@ -99,7 +99,7 @@ namespace OhNoes.Tests
                     TestGame.Press(Buttons.A);
                 }
                 Assert.Equal(5, (int)TestGame.Field(TestGame.State, "helpNum"));
-                Assert.Equal(SYTAREL_StateEnum.UPDATING, TestGame.State.Status);
+                Assert.Equal(StateEnum.UPDATING, TestGame.State.Status);
                 TestGame.Press(Buttons.A);
                 TestGame.StepUntil("MAIN_MENU");
             });
@@ -137,10 +137,10 @@ namespace OhNoes.Tests
                     TestGame.Press(Buttons.DPadDown);
                     TestGame.Press(Buttons.DPadDown);
                     TestGame.Press(Buttons.A);
-                    Assert.True(SYTAREL_Statics.cantbuy);
+                    Assert.True(Statics.cantbuy);
                     Assert.Equal("MAIN_MENU", TestGame.State.GetID);
                 });
-                Assert.True(TestGame.WaitFor(() => !SYTAREL_Statics.cantbuy, 30), "the message box never answered");
+                Assert.True(TestGame.WaitFor(() => !Statics.cantbuy, 30), "the message box never answered");
                 TestGame.Run(() => TestGame.Step(TestGame.Pad(), TestGame.Pad()));
             }
             finally
@@ -155,17 +155,17 @@ namespace OhNoes.Tests
 
         static void NewStartOfTheProgram()
         {
-            SYTAREL_Statics.device = null;
-            SYTAREL_Statics.deviceInitialised = false;
-            SYTAREL_Statics.gameLoaded = false;
-            SYTAREL_Statics.highscore = 0;
-            SYTAREL_Statics.playerOneSelected = true;
+            Statics.device = null;
+            Statics.deviceInitialised = false;
+            Statics.gameLoaded = false;
+            Statics.highscore = 0;
+            Statics.playerOneSelected = true;
         }
 
         [Fact]
         public void TheHighScoreIsLoadedOnTheFirstMenuAndABeatenOneIsSaved()
         {
-            string save = Path.Combine(TestGame.SaveFolder, SYTAREL_Statics.saveString, "save");
+            string save = Path.Combine(TestGame.SaveFolder, Statics.saveString, "save");
             Directory.CreateDirectory(Path.GetDirectoryName(save));
             using (FileStream stream = File.Create(save))
             {
@@ -176,24 +176,24 @@ namespace OhNoes.Tests
             {
                 NewStartOfTheProgram();
                 TestGame.GoTo("MAIN_MENU");
-                Assert.Equal(1234, SYTAREL_Statics.highscore);
+                Assert.Equal(1234, Statics.highscore);
                 TestGame.Machine.Draw(TestGame.Frame);
 
                 // a score that does not beat it is not saved
-                SYTAREL_Statics.score = 1000;
+                Statics.score = 1000;
                 TestGame.GoTo("GAMEOVER");
                 TestGame.Press(Buttons.A);
-                Assert.Equal(1234, SYTAREL_Statics.highscore);
+                Assert.Equal(1234, Statics.highscore);
 
-                SYTAREL_Statics.score = 5000;
+                Statics.score = 5000;
                 TestGame.GoTo("GAMEOVER");
                 TestGame.Press(Buttons.A);
                 TestGame.StepUntil("MAIN_MENU");
-                Assert.Equal(5000, SYTAREL_Statics.highscore);
+                Assert.Equal(5000, Statics.highscore);
 
                 NewStartOfTheProgram();
                 TestGame.GoTo("MAIN_MENU");
-                Assert.Equal(5000, SYTAREL_Statics.highscore);
+                Assert.Equal(5000, Statics.highscore);
             });
         }
 
@@ -202,20 +202,20 @@ namespace OhNoes.Tests
         {
             TestGame.Run(() =>
             {
-                SYTAREL_Statics.playerOneSelected = true;
+                Statics.playerOneSelected = true;
                 TestGame.GoTo("MAIN_MENU");
                 TestGame.GoTo("HELP");
-                Assert.NotNull(SYTAREL_Statics.device);
+                Assert.NotNull(Statics.device);
 
                 SignedInGamer.SimulateSignOut(PlayerIndex.Two);
-                Assert.True(SYTAREL_Statics.playerOneSelected);
+                Assert.True(Statics.playerOneSelected);
 
                 SignedInGamer.SimulateSignOut(PlayerIndex.One);
                 TestGame.StepUntil("MAIN_MENU");
-                Assert.False(SYTAREL_Statics.playerOneSelected);
-                Assert.Null(SYTAREL_Statics.device);
-                Assert.False(SYTAREL_Statics.deviceInitialised);
-                Assert.False(SYTAREL_Statics.gameLoaded);
+                Assert.False(Statics.playerOneSelected);
+                Assert.Null(Statics.device);
+                Assert.False(Statics.deviceInitialised);
+                Assert.False(Statics.gameLoaded);
             });
         }
     }

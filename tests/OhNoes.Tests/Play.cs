@@ -12,7 +12,7 @@ namespace OhNoes.Tests
     /// </summary>
     static class Play
     {
-        public static SYTAREL_State Game { get { return TestGame.Screen("MAIN_GAME"); } }
+        public static State Game { get { return TestGame.Screen("MAIN_GAME"); } }
         public static Player Player { get { return (Player)TestGame.Field(Game, "player"); } }
         public static EnemyFactory Factory { get { return (EnemyFactory)TestGame.Field(Game, "personFactory"); } }
         public static ProjectileList Projectiles { get { return (ProjectileList)TestGame.Field(Game, "projectileList"); } }

@@ -95,7 +95,7 @@ namespace OhNoes.Tests
                     Play.Step(TestGame.Pad());
                 }
                 Assert.True(soldier.IsDying && car.IsDead);
-                List<SYTAREL_Animation> explosions = (List<SYTAREL_Animation>)TestGame.Field(Play.Factory.Explosions, "m_explosions");
+                List<Animation> explosions = (List<Animation>)TestGame.Field(Play.Factory.Explosions, "m_explosions");
                 Assert.NotEmpty(explosions);
                 for (int i = 0; i < 30; i++)
                 {
@@ -177,11 +177,11 @@ namespace OhNoes.Tests
 
                 // a bullet (5) costs life and shakes the pad, a person (0) does not
                 Play.Projectiles.ClearAll();
-                SYTAREL_Statics.TimeToShake = TimeSpan.Zero;
+                Statics.TimeToShake = TimeSpan.Zero;
                 Play.Projectiles.AddProjectile(new EnemyBullet(Play.Player.Position + new Vector2(100, 100), TestGame.Machine.Content));
                 Play.Step(TestGame.Pad());
                 Assert.Equal(295, Play.Player.Life);
-                Assert.True(SYTAREL_Statics.TimeToShake > TimeSpan.Zero);
+                Assert.True(Statics.TimeToShake > TimeSpan.Zero);
 
                 Play.Place(new EnemyPerson(TestGame.Machine.Content.Load<Texture2D>("People/Man1"), blood, Play.Player.Position + new Vector2(100, 50), 0));
                 Play.Step(TestGame.Pad());
@@ -291,7 +291,7 @@ namespace OhNoes.Tests
                 Assert.NotEmpty((System.Collections.IList)TestGame.Field(Play.Blood, "m_blood"));
 
                 TestGame.StepUntil("GAMEOVER");
-                Assert.Equal(7, SYTAREL_Statics.score);
+                Assert.Equal(7, Statics.score);
                 TestGame.Machine.Draw(TestGame.Frame);
                 TestGame.Press(Buttons.A);
                 TestGame.StepUntil("MAIN_MENU");

@@ -17,7 +17,7 @@ namespace OhNoes.Tests
         public void APressedOnTheVirtualPadPassesTheSplashToTheMainMenu()
         {
             TestGame.Run(() => TestGame.GoTo("SPLASH"));
-            Assert.False(SYTAREL_Statics.playerOneSelected);
+            Assert.False(Statics.playerOneSelected);
 
             TestGame.VirtualPad.Press(Buttons.A);
             try
@@ -28,7 +28,7 @@ namespace OhNoes.Tests
             {
                 TestGame.VirtualPad.Release(Buttons.A);
             }
-            Assert.True(SYTAREL_Statics.playerOneSelected);
+            Assert.True(Statics.playerOneSelected);
         }
     }
 }

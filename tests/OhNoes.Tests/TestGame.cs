@@ -151,19 +151,19 @@ namespace OhNoes.Tests
             get { return s_game; }
         }
 
-        public static SYTAREL_StateMachine Machine
+        public static StateMachine Machine
         {
-            get { return (SYTAREL_StateMachine)Field(s_game, "stateMachine"); }
+            get { return (StateMachine)Field(s_game, "stateMachine"); }
         }
 
-        public static SYTAREL_State State
+        public static State State
         {
-            get { return (SYTAREL_State)Field(Machine, "m_currentState"); }
+            get { return (State)Field(Machine, "m_currentState"); }
         }
 
-        public static SYTAREL_State Screen(string id)
+        public static State Screen(string id)
         {
-            return ((System.Collections.Generic.List<SYTAREL_State>)Field(Machine, "m_states")).Find(s => s.GetID == id);
+            return ((System.Collections.Generic.List<State>)Field(Machine, "m_states")).Find(s => s.GetID == id);
         }
 
         public static object Field(object owner, string name)
@@ -193,9 +193,9 @@ namespace OhNoes.Tests
 
         public static void Step(GamePadState pad, GamePadState old, GameTime gameTime)
         {
-            SYTAREL_Statics.newState = pad;
+            Statics.newState = pad;
             Machine.Update(gameTime);
-            SYTAREL_Statics.oldState = old;
+            Statics.oldState = old;
         }
 
         /// <summary>
@@ -212,12 +212,12 @@ namespace OhNoes.Tests
         /// </summary>
         public static void StepUntil(string id)
         {
-            for (int i = 0; i < 500 && !(State.GetID == id && State.Status == SYTAREL_StateEnum.UPDATING); i++)
+            for (int i = 0; i < 500 && !(State.GetID == id && State.Status == StateEnum.UPDATING); i++)
             {
                 Step(Pad(), Pad());
             }
             Assert.Equal(id, State.GetID);
-            Assert.Equal(SYTAREL_StateEnum.UPDATING, State.Status);
+            Assert.Equal(StateEnum.UPDATING, State.Status);
         }
 
         /// <summary>

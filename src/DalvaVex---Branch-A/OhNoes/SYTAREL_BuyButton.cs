@@ -8,9 +8,9 @@ using Microsoft.Xna.Framework.Media;
 
 namespace OhNoes
 {
-    class SYTAREL_BuyButton : SYTAREL_MenuButton
+    class BuyButton : MenuButton
     {
-        public SYTAREL_BuyButton(string texA, string texB, ContentManager content)
+        public BuyButton(string texA, string texB, ContentManager content)
             : base(texA, texB, null, content)
         {
         }

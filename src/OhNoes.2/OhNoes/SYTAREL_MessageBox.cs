@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework.GamerServices;
 
 namespace OhNoes
 {
-    class SYTAREL_MessageBox
+    class MessageBox
     {
         private static int? dialogResult = null;
         public static bool Showing
@@ -25,7 +25,7 @@ namespace OhNoes
             if (Showing)
                 return null;
             Showing = true;
-            Guide.BeginShowMessageBox(SYTAREL_Statics.playerOne, title, text, buttons, focusButton, icon, MessageBoxEnd, null);
+            Guide.BeginShowMessageBox(Statics.playerOne, title, text, buttons, focusButton, icon, MessageBoxEnd, null);
             return null;
         }
 

@@ -14,7 +14,7 @@ namespace OhNoes
     {
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
-        SYTAREL_StateMachine stateMachine;
+        StateMachine stateMachine;
 
         public Game1()
         {
@@ -64,7 +64,7 @@ namespace OhNoes
             // Create a new SpriteBatch, which can be used to draw textures.
             spriteBatch = new SpriteBatch(GraphicsDevice);
             
-            stateMachine = new SYTAREL_StateMachine(this, this.Content, spriteBatch, this.GraphicsDevice);
+            stateMachine = new StateMachine(this, this.Content, spriteBatch, this.GraphicsDevice);
 
             //add game states
             stateMachine.AddState(new SplashScreen(stateMachine, "SPLASH"));
@@ -98,17 +98,17 @@ namespace OhNoes
 
             if (!Guide.IsVisible)
             {
-                SYTAREL_Statics.newState = GamePad.GetState(SYTAREL_Statics.playerOne);
+                Statics.newState = GamePad.GetState(Statics.playerOne);
                 //step through the state machine
                 stateMachine.Update(gameTime);
-                SYTAREL_Statics.oldState = SYTAREL_Statics.newState;
+                Statics.oldState = Statics.newState;
             }
 
 
-            if (Guide.IsTrialMode && SYTAREL_Statics.cantbuy)
+            if (Guide.IsTrialMode && Statics.cantbuy)
             {
-                int? choice = SYTAREL_MessageBox.ShowMessageBox("Sorry", "You need to be signed in with an Xbox live account with no restrictions to purchase this content. If you have a full live account please sign into it and try again", new String[] { "Ok" }, 0, MessageBoxIcon.None);
-                if (choice == 0 || choice == -1) SYTAREL_Statics.cantbuy = false;
+                int? choice = MessageBox.ShowMessageBox("Sorry", "You need to be signed in with an Xbox live account with no restrictions to purchase this content. If you have a full live account please sign into it and try again", new String[] { "Ok" }, 0, MessageBoxIcon.None);
+                if (choice == 0 || choice == -1) Statics.cantbuy = false;
 
             }
 
@@ -133,12 +133,12 @@ namespace OhNoes
 
         void SignedInGamer_SignedOut(object sender, SignedOutEventArgs e)
         {
-            if (e.Gamer.PlayerIndex == SYTAREL_Statics.playerOne)
+            if (e.Gamer.PlayerIndex == Statics.playerOne)
             {
-                SYTAREL_Statics.playerOneSelected = false;
-                SYTAREL_Statics.device = null;
-                SYTAREL_Statics.deviceInitialised = false;
-                SYTAREL_Statics.gameLoaded = false;
+                Statics.playerOneSelected = false;
+                Statics.device = null;
+                Statics.deviceInitialised = false;
+                Statics.gameLoaded = false;
                 stateMachine.ChangeState("MAIN_MENU");
             }
         }

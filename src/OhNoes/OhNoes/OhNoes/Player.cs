@@ -12,7 +12,7 @@ namespace OhNoes
 {
     class Player
     {
-        SYTAREL_Animation m_playerAnimation;
+        Animation m_playerAnimation;
 
         Texture2D m_texEye;
         Texture2D m_texTractor;
@@ -103,7 +103,7 @@ namespace OhNoes
             m_people[7] = content.Load<Texture2D>(@"People/Man4");
             m_shield = content.Load<Texture2D>("PeopleShield");
 
-            m_playerAnimation = new SYTAREL_Animation(@"AnimSheets/Burger", new Point(256, 256), new Point(0, 0),
+            m_playerAnimation = new Animation(@"AnimSheets/Burger", new Point(256, 256), new Point(0, 0),
                 new Point(0,0), new Vector2(515,235), true, content, ref spriteBatch );
 
             m_texEye = content.Load<Texture2D>(@"AnimSheets/BurgerEye");
@@ -217,10 +217,10 @@ namespace OhNoes
            
 
             m_bulletTimer += gameTime.ElapsedGameTime;
-            m_xDiff = SYTAREL_Statics.newState.ThumbSticks.Left.X *8;
-            m_yDiff = -SYTAREL_Statics.newState.ThumbSticks.Left.Y *8;
+            m_xDiff = Statics.newState.ThumbSticks.Left.X *8;
+            m_yDiff = -Statics.newState.ThumbSticks.Left.Y *8;
 
-            Vector2 vecRightStickNormal = new Vector2(-(SYTAREL_Statics.newState.ThumbSticks.Right.X), SYTAREL_Statics.newState.ThumbSticks.Right.Y);
+            Vector2 vecRightStickNormal = new Vector2(-(Statics.newState.ThumbSticks.Right.X), Statics.newState.ThumbSticks.Right.Y);
 
             //allow for the rotation of the eyes
             vecRightStickNormal.Normalize();
@@ -232,7 +232,7 @@ namespace OhNoes
             }
 
             //if right trigger pressed use blood lust!
-            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.RightTrigger) && !SYTAREL_Statics.oldState.IsButtonDown(Buttons.RightTrigger))
+            if (Statics.newState.IsButtonDown(Buttons.RightTrigger) && !Statics.oldState.IsButtonDown(Buttons.RightTrigger))
             {
                 UseBloodLust();
             }
@@ -359,16 +359,16 @@ namespace OhNoes
         private void Fire()
         {                 
             ////if the right stick is pressed fire! generates action vectors for bullet
-            if (SYTAREL_Statics.newState.ThumbSticks.Right.Y > .25||
-            SYTAREL_Statics.newState.ThumbSticks.Right.Y < -.25||
-            SYTAREL_Statics.newState.ThumbSticks.Right.X > .25||
-            SYTAREL_Statics.newState.ThumbSticks.Right.X < -.25)
+            if (Statics.newState.ThumbSticks.Right.Y > .25||
+            Statics.newState.ThumbSticks.Right.Y < -.25||
+            Statics.newState.ThumbSticks.Right.X > .25||
+            Statics.newState.ThumbSticks.Right.X < -.25)
             {
                 if (m_bulletTimer > m_bulletDelay)
                 {
                     Sound.Play("Laser"); 
 
-                    Vector2 vecDir = new Vector2(SYTAREL_Statics.newState.ThumbSticks.Right.X, -SYTAREL_Statics.newState.ThumbSticks.Right.Y);
+                    Vector2 vecDir = new Vector2(Statics.newState.ThumbSticks.Right.X, -Statics.newState.ThumbSticks.Right.Y);
                     vecDir = Vector2.Normalize(vecDir);
                     vecDir *= 10;
                     Vector2 rightEyeOffset = new Vector2(195, 30);

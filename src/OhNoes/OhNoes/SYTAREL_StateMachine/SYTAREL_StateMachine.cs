@@ -18,16 +18,16 @@ namespace OhNoes
     /// ---------
     /// => because each state is changed when a call of 'Change' is made,
     ///    you can always rely on StateMachine returning the State you're in
-    ///    SYTAREL_State -> ReturnState(gameTime); = Gets curState from StateMachine
+    ///    State -> ReturnState(gameTime); = Gets curState from StateMachine
     /// 
     /// => Allows for easy management of States, Content does not Unload at change times
     ///    which implies that there should not be slowdown when changing states, provided
     ///    atypical amounts of code in each OnEntry() etc.
-    class SYTAREL_StateMachine
+    class StateMachine
     {
-        private List<SYTAREL_State> m_states;
-        private SYTAREL_State m_currentState;
-        private SYTAREL_State m_nextState;
+        private List<State> m_states;
+        private State m_currentState;
+        private State m_nextState;
         private Game1 m_Game;
 
         private ContentManager m_content;
@@ -41,23 +41,23 @@ namespace OhNoes
         public GraphicsDevice Graphics { get { return m_graphicsDevice; } }
         #endregion
 
-        public SYTAREL_StateMachine(Game1 game, ContentManager content, SpriteBatch spritebatch, 
+        public StateMachine(Game1 game, ContentManager content, SpriteBatch spritebatch, 
             GraphicsDevice graphicsDevice)
         {
             m_Game = game;
             m_content = content;
             m_spriteBatch = spritebatch;
             m_graphicsDevice = graphicsDevice;
-            m_states = new List<SYTAREL_State>();
+            m_states = new List<State>();
         }
 
         // Add A State to the list of states
-        public void AddState(SYTAREL_State state) { m_states.Add(state); }
+        public void AddState(State state) { m_states.Add(state); }
 
         // Set the curState
         public void SetState(string stateID)
         {
-            foreach (SYTAREL_State Current in m_states)
+            foreach (State Current in m_states)
             {
                 if (Current.GetID == stateID) // Check if GetID is same as string, set current state of statemachine to found current
                 {
@@ -70,12 +70,12 @@ namespace OhNoes
         // Change Curstate of StateMachine
         public void ChangeState(string stateID)
         {
-            foreach (SYTAREL_State Current in m_states)
+            foreach (State Current in m_states)
             {
                 if (Current.GetID == stateID)
                 {
                     m_nextState = Current;
-                    m_currentState.Status = SYTAREL_StateEnum.EXITING;
+                    m_currentState.Status = StateEnum.EXITING;
                 }
             }
         }
@@ -86,7 +86,7 @@ namespace OhNoes
         {
             m_currentState.Update(gameTime);
 
-            if (m_currentState.Status == SYTAREL_StateEnum.FINISHED)
+            if (m_currentState.Status == StateEnum.FINISHED)
             {
                 m_currentState.OnExit();
                 m_nextState.OnEntry();
@@ -96,8 +96,8 @@ namespace OhNoes
         }
         public void Draw(GameTime gameTime)
         {
-            if (m_currentState.Status != SYTAREL_StateEnum.ENTER &&  // Check we're not in ENTER || FINISHED
-                m_currentState.Status != SYTAREL_StateEnum.FINISHED)
+            if (m_currentState.Status != StateEnum.ENTER &&  // Check we're not in ENTER || FINISHED
+                m_currentState.Status != StateEnum.FINISHED)
             {
                 m_currentState.Draw(gameTime);
             }

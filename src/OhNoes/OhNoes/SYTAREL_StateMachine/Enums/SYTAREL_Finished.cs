@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Media;
 
 namespace OhNoes
 {
-    class Finished : SYTAREL_State
+    class Finished : State
     {
         #region Color Tweening Fields
         Texture2D tween;
@@ -21,14 +21,14 @@ namespace OhNoes
         Texture2D bg;
 
 
-        public Finished(SYTAREL_StateMachine machine, string identifier)
+        public Finished(StateMachine machine, string identifier)
             : base(machine, identifier)
         {
         }
 
         public override void OnEntry()
         {
-            SYTAREL_Statics.playerOneSelected = false;
+            Statics.playerOneSelected = false;
             tween = Content.Load<Texture2D>("misc/blackBlock");
             tweenColor = new Color(255,255,255,255);
             screenRect = new Rectangle(0, 0, 1280, 720);
@@ -47,7 +47,7 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.UPDATING;
+                m_stateEnum = StateEnum.UPDATING;
             }
         }
         protected override void Exiting(GameTime gameTime)
@@ -59,18 +59,18 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.FINISHED;
+                m_stateEnum = StateEnum.FINISHED;
             }
         }
         protected override void Updating(GameTime gameTime)
         {
-            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.A) && SYTAREL_Statics.oldState.IsButtonDown(Buttons.A) == false)
+            if (Statics.newState.IsButtonDown(Buttons.A) && Statics.oldState.IsButtonDown(Buttons.A) == false)
             {
                 m_machine.ChangeState("MAIN_MENU");
-                if (SYTAREL_Statics.score > SYTAREL_Statics.highscore)
+                if (Statics.score > Statics.highscore)
                 {
-                    SYTAREL_Statics.highscore = SYTAREL_Statics.score;
-                    SYTAREL_Statics.DoSaveGame();
+                    Statics.highscore = Statics.score;
+                    Statics.DoSaveGame();
                 }
             }
         }
@@ -78,7 +78,7 @@ namespace OhNoes
         {
             spriteBatch.Begin();
             spriteBatch.Draw(bg, Vector2.Zero, Color.White);
-            spriteBatch.DrawString(font, SYTAREL_Statics.score.ToString(), midscreen - font.MeasureString(SYTAREL_Statics.score.ToString()) / 2, Color.DarkRed);
+            spriteBatch.DrawString(font, Statics.score.ToString(), midscreen - font.MeasureString(Statics.score.ToString()) / 2, Color.DarkRed);
             spriteBatch.Draw(tween, screenRect, tweenColor);
             spriteBatch.End();
 

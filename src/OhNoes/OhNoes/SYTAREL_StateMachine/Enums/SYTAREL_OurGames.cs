@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Media;
 
 namespace OhNoes
 {
-    class OurGames : SYTAREL_State
+    class OurGames : State
     {
         #region Color Tweening Fields
         Texture2D tween;
@@ -21,14 +21,14 @@ namespace OhNoes
         Texture2D bg;
 
 
-        public OurGames(SYTAREL_StateMachine machine, string identifier)
+        public OurGames(StateMachine machine, string identifier)
             : base(machine, identifier)
         {
         }
 
         public override void OnEntry()
         {
-            SYTAREL_Statics.playerOneSelected = false;
+            Statics.playerOneSelected = false;
             tween = Content.Load<Texture2D>("misc/blackBlock");
             tweenColor = new Color(255, 255, 255, 255);
             screenRect = new Rectangle(0, 0, 1280, 720);
@@ -47,7 +47,7 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.UPDATING;
+                m_stateEnum = StateEnum.UPDATING;
             }
         }
         protected override void Exiting(GameTime gameTime)
@@ -59,12 +59,12 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.FINISHED;
+                m_stateEnum = StateEnum.FINISHED;
             }
         }
         protected override void Updating(GameTime gameTime)
         {
-            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.A))
+            if (Statics.newState.IsButtonDown(Buttons.A))
             {
                 m_machine.ChangeState("MAIN_MENU");
             }

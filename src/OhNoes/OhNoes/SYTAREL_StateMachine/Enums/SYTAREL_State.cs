@@ -11,11 +11,11 @@ using Microsoft.Xna.Framework.Media;
 
 namespace OhNoes
 {
-    class SYTAREL_State
+    class State
     {
-        protected SYTAREL_StateMachine m_machine;
+        protected StateMachine m_machine;
         protected string m_identifier;
-        protected SYTAREL_StateEnum m_stateEnum;
+        protected StateEnum m_stateEnum;
 
         #region StateMachine Properties
         protected SpriteBatch spriteBatch;
@@ -32,7 +32,7 @@ namespace OhNoes
         }
         #endregion
         #region Read Write
-        public SYTAREL_StateEnum Status
+        public StateEnum Status
         {
             get { return m_stateEnum; }
             set { m_stateEnum = value; }
@@ -40,31 +40,31 @@ namespace OhNoes
         #endregion
         #endregion
 
-        public SYTAREL_State(SYTAREL_StateMachine machine, string identifier)
+        public State(StateMachine machine, string identifier)
         {
             m_machine = machine;
             spriteBatch = machine.Sprite;
             Content = machine.Content;
             graphicsDevice = machine.Graphics;
             m_identifier = identifier;
-            m_stateEnum = SYTAREL_StateEnum.ENTER;
+            m_stateEnum = StateEnum.ENTER;
         }
 
         public virtual void OnEntry()
         {
-            GamePad.SetVibration(SYTAREL_Statics.playerOne, 0f, 0f);
-            m_stateEnum = SYTAREL_StateEnum.ENTERING;
+            GamePad.SetVibration(Statics.playerOne, 0f, 0f);
+            m_stateEnum = StateEnum.ENTERING;
         }
 
         public virtual void OnExit()
         {
             // Reset enumeration
-            m_stateEnum = SYTAREL_StateEnum.ENTER;
+            m_stateEnum = StateEnum.ENTER;
         }
 
         protected virtual void Entering(GameTime gameTime)
         {
-            m_stateEnum = SYTAREL_StateEnum.UPDATING;
+            m_stateEnum = StateEnum.UPDATING;
         }
         protected virtual void Updating(GameTime gameTime)
         {
@@ -72,23 +72,23 @@ namespace OhNoes
         }
         protected virtual void Exiting(GameTime gameTime)
         {
-            m_stateEnum = SYTAREL_StateEnum.FINISHED;
+            m_stateEnum = StateEnum.FINISHED;
         }
 
         public virtual void Update(GameTime gameTime)
         {
             switch (m_stateEnum)
             {
-                case SYTAREL_StateEnum.ENTERING:
+                case StateEnum.ENTERING:
                     Entering(gameTime);
                     break;
-                case SYTAREL_StateEnum.UPDATING:
+                case StateEnum.UPDATING:
                     Updating(gameTime);
                     break;
-                case SYTAREL_StateEnum.EXITING:
+                case StateEnum.EXITING:
                     Exiting(gameTime);
                     break;
-                case SYTAREL_StateEnum.FINISHED:
+                case StateEnum.FINISHED:
                 default:
                     break;
             }

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Content;
 
 namespace OhNoes
 {
-    class SYTAREL_Animation
+    class Animation
     {
         private Texture2D _anim;
         private Point _frameSize;
@@ -19,7 +19,7 @@ namespace OhNoes
         private Color _color;
 
         // ctor
-        public SYTAREL_Animation(String txName, Point frameSize, Point currentFrame, Point sheetSize, Vector2 position, bool loop, ContentManager manager, ref SpriteBatch S)
+        public Animation(String txName, Point frameSize, Point currentFrame, Point sheetSize, Vector2 position, bool loop, ContentManager manager, ref SpriteBatch S)
         {
             _anim = manager.Load<Texture2D>(txName);
             _frameSize = frameSize;

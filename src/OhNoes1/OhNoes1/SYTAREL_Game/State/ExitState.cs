@@ -3,9 +3,9 @@ using Microsoft.Xna.Framework;
 
 namespace OhNoes
 {
-    class ExitState : SYTAREL_State
+    class ExitState : State
     {
-        public ExitState(SYTAREL_StateMachine machine, String identifier) : base(machine, identifier)
+        public ExitState(StateMachine machine, String identifier) : base(machine, identifier)
         {
 
         }

@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Input;
 
 namespace OhNoes
 {
-    class MainMenu : SYTAREL_Menu
+    class MainMenu : Menu
     {
         private Vector2 scorePos = new Vector2(1100, 110);
         private Texture2D tween;
@@ -16,7 +16,7 @@ namespace OhNoes
         private SpriteFont font;
         private Song mainMusic;
 
-        public MainMenu(SYTAREL_StateMachine machine, String identifier, String background)
+        public MainMenu(StateMachine machine, String identifier, String background)
             : base(machine, identifier, background)
         {
 
@@ -31,13 +31,13 @@ namespace OhNoes
 
             screenRect = new Rectangle(0, 0, 1280, 720);
 
-            m_buttons.Add(new SYTAREL_MenuButton("Menus/btnStartA", "Menus/btnStartB", "MAIN_GAME", this.Content));
-            m_buttons.Add(new SYTAREL_MenuButton("Menus/btnHelpA", "Menus/btnHelpB", "HELP", this.Content));
+            m_buttons.Add(new MenuButton("Menus/btnStartA", "Menus/btnStartB", "MAIN_GAME", this.Content));
+            m_buttons.Add(new MenuButton("Menus/btnHelpA", "Menus/btnHelpB", "HELP", this.Content));
             if (Guide.IsTrialMode)
             {
-                m_buttons.Add(new SYTAREL_BuyButton("Menus/btnBuyA", "Menus/btnBuyB", this.Content) as SYTAREL_MenuButton);
+                m_buttons.Add(new BuyButton("Menus/btnBuyA", "Menus/btnBuyB", this.Content) as MenuButton);
             }
-            m_buttons.Add(new SYTAREL_MenuButton("Menus/btnExitA", "Menus/btnExitB", "EXIT", this.Content));
+            m_buttons.Add(new MenuButton("Menus/btnExitA", "Menus/btnExitB", "EXIT", this.Content));
 
             m_buttons[0].IsActive = true;
             m_selection = 0;
@@ -45,13 +45,13 @@ namespace OhNoes
             MediaPlayer.IsRepeating = true;
             MediaPlayer.Play(mainMusic);
 
-            if (!SYTAREL_Statics.deviceInitialised && SYTAREL_Statics.playerOneSelected)
+            if (!Statics.deviceInitialised && Statics.playerOneSelected)
             {
-                SYTAREL_Statics.InitDevice();
+                Statics.InitDevice();
             }
-            if (!SYTAREL_Statics.gameLoaded && SYTAREL_Statics.deviceInitialised)
+            if (!Statics.gameLoaded && Statics.deviceInitialised)
             {
-                SYTAREL_Statics.InitLoad();
+                Statics.InitLoad();
             }
 
             base.OnEntry();
@@ -59,14 +59,14 @@ namespace OhNoes
 
         protected override void Entering(GameTime gameTime)
         {
-            if (!SYTAREL_Statics.deviceInitialised && SYTAREL_Statics.playerOneSelected)
+            if (!Statics.deviceInitialised && Statics.playerOneSelected)
             {
-                SYTAREL_Statics.InitDevice();
+                Statics.InitDevice();
                
             }
-            if (!SYTAREL_Statics.gameLoaded && SYTAREL_Statics.deviceInitialised)
+            if (!Statics.gameLoaded && Statics.deviceInitialised)
             {
-               SYTAREL_Statics.InitLoad();
+               Statics.InitLoad();
             }
 
             if (tweenColor.A != 0)
@@ -75,7 +75,7 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.UPDATING;
+                m_stateEnum = StateEnum.UPDATING;
             }
         }
 
@@ -87,20 +87,20 @@ namespace OhNoes
             }
             else
             {
-                m_stateEnum = SYTAREL_StateEnum.FINISHED;
+                m_stateEnum = StateEnum.FINISHED;
             }
         }
 
         public override void Update(GameTime gameTime)
         {
-            if (!SYTAREL_Statics.deviceInitialised && SYTAREL_Statics.playerOneSelected)
+            if (!Statics.deviceInitialised && Statics.playerOneSelected)
             {
-                SYTAREL_Statics.InitDevice();
+                Statics.InitDevice();
 
             }
-            if (!SYTAREL_Statics.gameLoaded && SYTAREL_Statics.deviceInitialised)
+            if (!Statics.gameLoaded && Statics.deviceInitialised)
             {
-                SYTAREL_Statics.InitLoad();
+                Statics.InitLoad();
             }
             base.Update(gameTime);
         }
@@ -110,7 +110,7 @@ namespace OhNoes
             base.Draw(gameTime);
             spriteBatch.Begin();
 
-            spriteBatch.DrawString(font, SYTAREL_Statics.highscore.ToString(), scorePos - font.MeasureString(SYTAREL_Statics.highscore.ToString()) / 2, Color.DarkRed);
+            spriteBatch.DrawString(font, Statics.highscore.ToString(), scorePos - font.MeasureString(Statics.highscore.ToString()) / 2, Color.DarkRed);
 
             spriteBatch.Draw(tween, screenRect, tweenColor);
             spriteBatch.End();

@@ -9,12 +9,12 @@ using Microsoft.Xna.Framework.GamerServices;
 
 namespace OhNoes
 {
-    class SYTAREL_Menu : SYTAREL_State
+    class Menu : State
     {
         #region attributes
         protected Texture2D m_bg;
         protected String m_bgRef;
-        protected List<SYTAREL_MenuButton> m_buttons;
+        protected List<MenuButton> m_buttons;
         private Vector2 m_position;
         private int m_yOffset; // for vertical layout
         protected int m_selection;
@@ -23,10 +23,10 @@ namespace OhNoes
 
         #region ctors
         //new
-        public SYTAREL_Menu(SYTAREL_StateMachine machine, String identifier, String background)
+        public Menu(StateMachine machine, String identifier, String background)
             : base(machine, identifier)
         {
-            m_buttons = new List<SYTAREL_MenuButton>();
+            m_buttons = new List<MenuButton>();
             m_bgRef = background;
             m_position = new Vector2(0, 0);
             m_selection = 0;
@@ -47,7 +47,7 @@ namespace OhNoes
             //set layout of menu buttons to be vertically centered
             m_yOffset = height;
             //locate the top-most button
-            foreach (SYTAREL_MenuButton btn in m_buttons)
+            foreach (MenuButton btn in m_buttons)
             {
                 m_yOffset -= btn.Standard.Height / 2 + 10;
             }
@@ -68,14 +68,14 @@ namespace OhNoes
             //update the states
             m_newPadState = GamePad.GetState(PlayerIndex.One);
             //iterate through the menu options
-            foreach (SYTAREL_MenuButton btn in m_buttons)
+            foreach (MenuButton btn in m_buttons)
             {
                 btn.IsActive = false;
             }
             m_buttons[m_selection].IsActive = true;
 
             // if down move forwards in list of options
-            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.DPadDown) && SYTAREL_Statics.oldState.IsButtonDown(Buttons.DPadDown) == false)
+            if (Statics.newState.IsButtonDown(Buttons.DPadDown) && Statics.oldState.IsButtonDown(Buttons.DPadDown) == false)
             {
                 if (m_selection < m_buttons.Count - 1)
                 {
@@ -88,7 +88,7 @@ namespace OhNoes
             }
 
             // if up move backwards in list of options
-            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.DPadUp) && SYTAREL_Statics.oldState.IsButtonDown(Buttons.DPadUp) == false)
+            if (Statics.newState.IsButtonDown(Buttons.DPadUp) && Statics.oldState.IsButtonDown(Buttons.DPadUp) == false)
             {
                 if (m_selection > 0)
                 {
@@ -101,7 +101,7 @@ namespace OhNoes
             }
 
             // if a is pressed, go to the option chosen (id already in buttons on click)
-            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.A) && SYTAREL_Statics.oldState.IsButtonDown(Buttons.A) == false)
+            if (Statics.newState.IsButtonDown(Buttons.A) && Statics.oldState.IsButtonDown(Buttons.A) == false)
             {
                 if (m_buttons[m_selection].Target != null)
                 {
@@ -111,18 +111,18 @@ namespace OhNoes
                 {
                     try
                     {
-                        Guide.ShowMarketplace(SYTAREL_Statics.playerOne);
+                        Guide.ShowMarketplace(Statics.playerOne);
                         marketplaceshown = true;
                     }
                     catch
                     {
-                        SYTAREL_Statics.cantbuy=true;
+                        Statics.cantbuy=true;
                     }
 
                 }
             }
 
-            if (SYTAREL_Statics.newState.IsButtonDown(Buttons.Y) && SYTAREL_Statics.oldState.IsButtonDown(Buttons.Y) == false)
+            if (Statics.newState.IsButtonDown(Buttons.Y) && Statics.oldState.IsButtonDown(Buttons.Y) == false)
             {
                 m_machine.ChangeState("OURGAMES");
             }
@@ -142,7 +142,7 @@ namespace OhNoes
             
             spriteBatch.Draw(m_bg, Vector2.Zero, Color.White);
 
-            foreach (SYTAREL_MenuButton item in m_buttons)
+            foreach (MenuButton item in m_buttons)
             {
                 if (item.IsActive)
                 {

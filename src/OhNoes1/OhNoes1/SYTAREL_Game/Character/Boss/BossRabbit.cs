@@ -21,9 +21,9 @@ namespace OhNoes
 
 
 
-        private SYTAREL_Animation m_HeadAnimation;
+        private Animation m_HeadAnimation;
 
-        private SYTAREL_Animation m_body;
+        private Animation m_body;
 
         private Texture2D m_collisionTexture;
         private Color[] m_collisionData;
@@ -55,8 +55,8 @@ namespace OhNoes
             m_isHit = false;
             m_projectiles = projList;
 
-            m_HeadAnimation = new SYTAREL_Animation("newstuff/crabBosshead", new Point(250, 350), new Point(0, 0), new Point(10, 0), new Vector2(0, 3000), true,content, ref spriteBatch);
-            m_body = new SYTAREL_Animation("newstuff/crabBossbody", new Point(250, 350), new Point(0, 0), new Point(10, 0), new Vector2(0, 3000), true, content, ref spriteBatch);
+            m_HeadAnimation = new Animation("newstuff/crabBosshead", new Point(250, 350), new Point(0, 0), new Point(10, 0), new Vector2(0, 3000), true,content, ref spriteBatch);
+            m_body = new Animation("newstuff/crabBossbody", new Point(250, 350), new Point(0, 0), new Point(10, 0), new Vector2(0, 3000), true, content, ref spriteBatch);
 
             m_boundingRectangle = new Rectangle((int)m_position.X, (int)m_position.Y, 250, 350);
 
