@@ -57,7 +57,7 @@ namespace OhNoes
 
         int m_collisionDamage;
 
-        BossDolphin m_BossCat;
+        BossDolphin m_BossDolphin;
         BossRabbit m_BossRabbit;
         BossDuck m_BossDuck;
 
@@ -156,7 +156,7 @@ namespace OhNoes
             m_collisionDamage = 0;
             m_playTime = TimeSpan.Zero;
 
-            m_BossCat = new BossDolphin(m_content, m_engine, spriteBatch, m_projectileList);
+            m_BossDolphin = new BossDolphin(m_content, m_engine, spriteBatch, m_projectileList);
             m_BossRabbit = new BossRabbit(m_content, m_engine, spriteBatch, m_projectileList);
             m_BossDuck = new BossDuck(m_content, m_engine, spriteBatch, m_projectileList);
 
@@ -169,9 +169,9 @@ namespace OhNoes
         public void Update(GameTime gameTime)
         {
             //check if it is BOSS TIME!!
-            if(m_bossFight && m_gameStage == 5 && !m_BossCat.IsDead)
+            if(m_bossFight && m_gameStage == 5 && !m_BossDolphin.IsDead)
             {
-                m_BossCat.Update(gameTime);
+                m_BossDolphin.Update(gameTime);
             }
             else if(m_bossFight && m_gameStage == 9 && !m_BossRabbit.IsDead)
             {
@@ -199,7 +199,7 @@ namespace OhNoes
                     m_playTime = TimeSpan.Zero;
                     m_gameStage++;
 
-                    if (m_gameStage == 5 && !m_BossCat.IsDead)
+                    if (m_gameStage == 5 && !m_BossDolphin.IsDead)
                         m_bossFight = true;
                     if (m_gameStage == 9 && !m_BossRabbit.IsDead)
                         m_bossFight = true;
@@ -419,17 +419,17 @@ namespace OhNoes
         {
             if (m_gameStage == 5)
             {
-                Rectangle target = m_BossCat.BoundingRectangle;
+                Rectangle target = m_BossDolphin.BoundingRectangle;
 
-                if ((target.Intersects(playerRect) && !m_BossCat.IsDead && !m_BossCat.IsDying)
-                    && IntersectPixels(playerRect, colData, m_BossCat.BoundingRectangle, m_BossCat.CollisionData))
+                if ((target.Intersects(playerRect) && !m_BossDolphin.IsDead && !m_BossDolphin.IsDying)
+                    && IntersectPixels(playerRect, colData, m_BossDolphin.BoundingRectangle, m_BossDolphin.CollisionData))
                 {
                     //if there is an overlap, kill enemy
                     //check if isPlayer
                     if(!isPlayer)
                     {
-                        m_BossCat.Life -= 1;
-                        m_BossCat.IsHit = true;
+                        m_BossDolphin.Life -= 1;
+                        m_BossDolphin.IsHit = true;
                     }
                     return true;
                 }
@@ -514,7 +514,7 @@ namespace OhNoes
             //if it is boss time!!
             if(m_bossFight && m_gameStage == 5)
             {
-                m_BossCat.Draw(spriteBatch);
+                m_BossDolphin.Draw(spriteBatch);
             }
             if(m_bossFight && m_gameStage == 9)
             {

@@ -20,12 +20,12 @@ namespace OhNoes
         TimeSpan m_fireTimer;
         Vector2 m_fireoffset;
 
-        public EnemyHelicopterBackwards(Texture2D plane, Vector2 pos, float speed, 
+        public EnemyHelicopterBackwards(Texture2D helicopter, Vector2 pos, float speed, 
             ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
         {
             m_speed = speed;
             m_collisionDamage = 3;
-            m_texture = plane;
+            m_texture = helicopter;
             m_position = pos;
             m_boundingRect = new Rectangle((int)m_position.X, (int)m_position.Y, m_texture.Width, m_texture.Height);
             m_health = 4; //four hit points like a boss

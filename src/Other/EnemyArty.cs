@@ -24,7 +24,7 @@ namespace OhNoes
         #endregion
 
         #region Constructors
-        public EnemyArty(Texture2D car, Vector2 pos, 
+        public EnemyArty(Texture2D arty, Vector2 pos, 
             float speed, ProjectileList projList, 
             ExplosionsEngine explosions, 
             ContentManager content)
@@ -32,7 +32,7 @@ namespace OhNoes
             //Importent Variables
             m_speed = speed;
             m_collisionDamage = 3;
-            m_texture = car;
+            m_texture = arty;
             m_position = pos;
             m_boundingRect = new Rectangle((int)m_position.X, (int)m_position.Y, m_texture.Width, m_texture.Height);
             m_health = 3;

@@ -34,16 +34,16 @@ namespace OhNoes
 
         public int CollisionDamage(Rectangle rect, Color[] data)
         {
-            int temp = 0;
+            int total = 0;
             foreach (Projectile p in m_projectileList)
             {
                 if (p.CheckCollision(rect, data))
                 {
-                    temp += p.GetDamage;
+                    total += p.GetDamage;
                 }
             }
 
-            return temp;
+            return total;
         }
 
         public void Draw(SpriteBatch spriteBatch)

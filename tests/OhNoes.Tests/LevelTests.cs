@@ -40,7 +40,7 @@ namespace OhNoes.Tests
                 {
                     Guide.SimulateTrialMode = false;
                     Play.Start();
-                    foreach (var boss in new[] { Tuple.Create(5, "m_BossCat", typeof(Fish1)),
+                    foreach (var boss in new[] { Tuple.Create(5, "m_BossDolphin", typeof(Fish1)),
                         Tuple.Create(9, "m_BossRabbit", typeof(Carrot)), Tuple.Create(12, "m_BossDuck", typeof(Bread)) })
                     {
                         Play.PlayToLevel(boss.Item1);

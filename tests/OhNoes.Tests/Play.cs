@@ -109,7 +109,7 @@ namespace OhNoes.Tests
                 Step(TestGame.Pad());
                 if (Factory.BossMode && Factory.GetLevel() < level)
                 {
-                    KillBoss(Boss(new Dictionary<int, string> { { 5, "m_BossCat" }, { 9, "m_BossRabbit" }, { 12, "m_BossDuck" } }[Factory.GetLevel()]));
+                    KillBoss(Boss(new Dictionary<int, string> { { 5, "m_BossDolphin" }, { 9, "m_BossRabbit" }, { 12, "m_BossDuck" } }[Factory.GetLevel()]));
                 }
             }
         }

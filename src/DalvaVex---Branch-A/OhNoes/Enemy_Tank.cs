@@ -19,11 +19,11 @@ namespace OhNoes
         Vector2 ExplosionPos = new Vector2();
         Vector2 m_fireoffset;
 
-        public EnemyTank(Texture2D car, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content) 
+        public EnemyTank(Texture2D tank, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content) 
         {
             m_speed = speed;
             m_collisionDamage = 3;
-            m_texture = car;
+            m_texture = tank;
             m_position = pos;
             m_boundingRect = new Rectangle((int)m_position.X, (int)m_position.Y, m_texture.Width, m_texture.Height);
             m_health = 4;

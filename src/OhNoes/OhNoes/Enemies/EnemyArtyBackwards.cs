@@ -15,11 +15,11 @@ namespace OhNoes
         private Vector2 m_fireoffset;
         private Vector2 ExplosionPos = Vector2.Zero;
 
-        public EnemyArtyBackwards(Texture2D car, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
+        public EnemyArtyBackwards(Texture2D arty, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
         {
             m_speed = speed;
             m_collisionDamage = 3;
-            m_texture = car;
+            m_texture = arty;
             m_position = pos;
             m_boundingRect = new Rectangle((int)m_position.X, (int)m_position.Y, m_texture.Width, m_texture.Height);
             m_health = 3;

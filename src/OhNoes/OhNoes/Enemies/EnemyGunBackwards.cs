@@ -15,11 +15,11 @@ namespace OhNoes
         private Vector2 m_fireoffset;
         private Vector2 ExplosionPos = Vector2.Zero;
 
-        public EnemyGunBackwards(Texture2D car, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
+        public EnemyGunBackwards(Texture2D gun, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
         {
             m_speed = speed;
             m_collisionDamage = 1;
-            m_texture = car;
+            m_texture = gun;
             m_position = pos;
             m_boundingRect = new Rectangle((int)m_position.X, (int)m_position.Y, m_texture.Width, m_texture.Height);
             m_health = 2;

@@ -19,11 +19,11 @@ namespace OhNoes
         private Vector2 m_fireoffset;
         private Vector2 ExplosionPos = Vector2.Zero;
 
-        public EnemyTankBackwards(Texture2D car, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
+        public EnemyTankBackwards(Texture2D tank, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
         {
             m_speed = speed;
             m_collisionDamage = 3;
-            m_texture = car;
+            m_texture = tank;
             m_position = pos;
             m_boundingRect = new Rectangle((int)m_position.X, (int)m_position.Y, m_texture.Width, m_texture.Height);
             m_health = 4;

@@ -15,12 +15,12 @@ namespace OhNoes
         private Vector2 m_fireoffset;
         Vector2 ExplosionPos = new Vector2();
 
-        public EnemyHelicopter(Texture2D plane, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
+        public EnemyHelicopter(Texture2D helicopter, Vector2 pos, float speed, ProjectileList projList, ExplosionsEngine explosions, ContentManager content)
         {
 
             m_speed = speed;
             m_collisionDamage = 3;
-            m_texture = plane;
+            m_texture = helicopter;
             m_position = pos;
             m_boundingRect = new Rectangle((int)m_position.X, (int)m_position.Y, m_texture.Width, m_texture.Height);
             m_health = 4;
