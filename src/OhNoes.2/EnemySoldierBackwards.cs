@@ -40,7 +40,7 @@ namespace OhNoes
             m_fireOffset = new Vector2();
 
             Random rnd = new Random();
-            m_fireTimer = new TimeSpan(0, 0, rnd.Next(4));
+            m_fireTimer = new TimeSpan(0, 0, rnd.Next(TIMETOFIRE + 1));
             m_content = content;
 
             LoadCollisionData();

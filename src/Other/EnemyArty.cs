@@ -42,7 +42,7 @@ namespace OhNoes
             m_projectileList = projList;
 
             Random rnd = new Random();
-            m_fireTimer = new TimeSpan(0, 0, rnd.Next(3)); 
+            m_fireTimer = new TimeSpan(0, 0, rnd.Next(TIMETOFIRE + 1));
             m_fireoffset = new Vector2(0,10);
 
             m_explosions = explosions;

@@ -86,7 +86,7 @@ namespace OhNoes
             }
             for (int i = 0; i < m_ForegroundPositions.Count; i++) //updates position
             {
-                m_ForegroundPositions[i].V2.X -= (float)8;
+                m_ForegroundPositions[i].V2.X -= 8;
             }
             //background--------------------------------------
             for (int i = 0; i < m_BackgroundPositions.Count; i++) //removes building when off screen
@@ -99,7 +99,7 @@ namespace OhNoes
             }
             for (int i = 0; i < m_BackgroundPositions.Count; i++) //updates position
             {
-                m_BackgroundPositions[i].V2.X -= (float)4.5;
+                m_BackgroundPositions[i].V2.X -= 4.5f;
             }
             //farground--------------------------------------
             for (int i = 0; i < m_FargroundPositions.Count; i++) //removes building when off screen
@@ -115,28 +115,28 @@ namespace OhNoes
                 m_FargroundPositions[i].V2.X -= 3;
             }
             //road--------------------------------------
-            m_roadPosA.X -= (float)8;
-            m_roadPosB.X -= (float)8;
+            m_roadPosA.X -= 8;
+            m_roadPosB.X -= 8;
 
             if(m_roadPosA.X <= -1280)
             {
-                m_roadPosA.X = (float)1280;
+                m_roadPosA.X = 1280;
             }
             if (m_roadPosB.X <= -1280)
             {
-                m_roadPosB.X = (float)1280;
+                m_roadPosB.X = 1280;
             }
             //sky---------------------------------------
-            m_skyPosA.X -= (float)1;
-            m_skyPosB.X -= (float)1;
+            m_skyPosA.X -= 1;
+            m_skyPosB.X -= 1;
 
             if (m_skyPosA.X <= -1280)
             {
-                m_skyPosA.X = (float)1280;
+                m_skyPosA.X = 1280;
             }
             if (m_skyPosB.X <= -1280)
             {
-                m_skyPosB.X = (float)1280;
+                m_skyPosB.X = 1280;
             }
         }
 

@@ -115,9 +115,8 @@ namespace OhNoes
             //update dying
             if(m_health <= 0)
             {
-            Random r = new Random();
-            Sound.PlayRandomScream(r); 
-        }
+                Sound.PlayRandomScream(new Random());
+            }
             
 
             

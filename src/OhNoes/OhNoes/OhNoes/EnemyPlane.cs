@@ -93,8 +93,7 @@ namespace OhNoes
             //update dying
             if (m_health <= 0)
             {
-                Random r = new Random();
-                Sound.PlayRandomExplosion(r);
+                Sound.PlayRandomExplosion(new Random());
             }
             
             base.UpdateNormal(gameTime);

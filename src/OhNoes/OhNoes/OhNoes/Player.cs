@@ -169,7 +169,7 @@ namespace OhNoes
         {
 
             m_bStrobeIsOn = !m_bStrobeIsOn;
-            m_fShieldRot += ((float)gameTime.ElapsedGameTime.Milliseconds / 750.0f);
+            m_fShieldRot += gameTime.ElapsedGameTime.Milliseconds / 750.0f;
 
             GherkinTimer++;
 

@@ -116,7 +116,7 @@ namespace OhNoes
             }
             set
             {
-                _canDelete = value; ;
+                _canDelete = value;
             }
         }
 

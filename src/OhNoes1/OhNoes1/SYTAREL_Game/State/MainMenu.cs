@@ -35,7 +35,7 @@ namespace OhNoes
             m_buttons.Add(new MenuButton("Menus/btnHelpA", "Menus/btnHelpB", "HELP", this.Content));
             if (Guide.IsTrialMode)
             {
-                m_buttons.Add(new BuyButton("Menus/btnBuyA", "Menus/btnBuyB", this.Content) as MenuButton);
+                m_buttons.Add(new BuyButton("Menus/btnBuyA", "Menus/btnBuyB", this.Content));
             }
             m_buttons.Add(new MenuButton("Menus/btnExitA", "Menus/btnExitB", "EXIT", this.Content));
 

@@ -98,7 +98,6 @@ namespace OhNoes
             if (m_fireTimer.Seconds >= TIMETOFIRE)
             {
                 m_fireTimer = TimeSpan.Zero;
-                m_fireTimer = TimeSpan.Zero;
                 m_projectiles.AddProjectile(new Carrot(m_position + m_fireOffset, m_content));
             }
 

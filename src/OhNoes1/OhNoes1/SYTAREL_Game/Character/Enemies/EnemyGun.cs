@@ -31,7 +31,7 @@ namespace OhNoes
             m_content = content;
             m_projectileList = projList;
             Random rand = new Random();
-            m_fireTimer = new TimeSpan(0, 0, rand.Next(3));
+            m_fireTimer = new TimeSpan(0, 0, rand.Next(TIMETOFIRE + 1));
             m_explosions = explosions;
             m_fireoffset.X = 0;
             m_fireoffset.Y = 10;
